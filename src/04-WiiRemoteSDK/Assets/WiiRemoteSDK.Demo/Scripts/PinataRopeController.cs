@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PinataRopeController : MonoBehaviour
+{
+	public Transform handPoint;
+	
+	void Update()
+	{
+		transform.position = handPoint.position;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BarrilanchaFirst : MonoBehaviour
+{
+    void Start(){
+    }
+    void Update(){
+    }
+}

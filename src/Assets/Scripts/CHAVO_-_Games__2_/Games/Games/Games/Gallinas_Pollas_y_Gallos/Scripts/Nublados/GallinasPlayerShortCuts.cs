@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GallinasPlayerShortCuts : MonoBehaviour 
+{
+	// *** SETUP IN INSPECTOR ***
+	// Right hand position
+	public Transform rightHand;
+}

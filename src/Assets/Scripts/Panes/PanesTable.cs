@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PanesTable : MonoBehaviour {
+	
+	public GameObject ingredientPrefab;
+	//Ingredient No.
+	public int ingredientID;
+}

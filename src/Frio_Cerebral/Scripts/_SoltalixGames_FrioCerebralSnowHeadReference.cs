@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class FrioCerebralSnowHeadReference : MonoBehaviour {
+	public Transform myHead;
+}

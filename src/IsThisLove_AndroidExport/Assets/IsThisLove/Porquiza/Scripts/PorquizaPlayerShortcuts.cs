@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PorquizaPlayerShortcuts : MonoBehaviour {
+
+	//Public vars
+	public Transform handAttach;
+	
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TendederoPrefab : MonoBehaviour
+{
+	public Transform parent;
+
+	public void SelftDestruct()
+	{
+		Destroy(this.parent.gameObject);
+	}
+}

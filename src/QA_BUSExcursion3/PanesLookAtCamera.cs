@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PanesLookAtCamera : MonoBehaviour {
+
+    // Use this for initialization
+    void Start()
+    {
+        transform.LookAt(Camera.main.transform.position);
+        transform.forward = transform.up;
+    }
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+
+[RequireComponent(typeof(LaTraesPlayerActions))]
+[RequireComponent(typeof(MoveController))]
+public class LaTraesHumanInput : MonoBehaviour 
+{
+  public float movementTreshold;
+  
+  private MoveController moveController;
+  private LaTraesPlayerActions playerActions;
+  
+  private Vector3 movementDirection;
+  
+  private bool gameOver;
+  
+  private WiiRemote remote;
+  private int playerNumber;
+
+
+  void Start()
+  {
+    moveController = gameObject.GetComponent(typeof(MoveController)) as MoveController;
+    playerActions = gameObject.GetComponent(typeof(LaTraesPlayerActions)) as 
+      LaTraesPlayerActions;
+    
+    playerNumber = playerActions.playerNumber;
+    moveController.targetMode = TargetMode.TargetDirection;
+  }
+  
+  void FixedUpdate()
+  {
+    if(movementDirection.magnitude > movementTreshold && !gameOver)
+      moveController.currentMovementType = MovementType.Running;
+    else
+      moveController.currentMovementType = MovementType.Idle;
+    
+    moveController.targetDirection = movementDirection;
+    
+  }
+  
+  void OnGameOver()
+  {
+    gameOver = true;
+  }
+}
