@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum RankingState {
+	Intro,
+	Conversion,
+	ReturnToOrigin,
+	End
+}
