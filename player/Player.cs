@@ -53,8 +53,8 @@ public static class Player
 		s_Registered = true;
 		foreach (Type t in typeof(Player).Assembly.GetTypes())
 		{
-			MethodInfo build = t.Namespace == "Scenes" ? t.GetMethod("Build", BindingFlags.Public | BindingFlags.Static) : null;
-			if (build != null) Host.AddScene(t.Name, (Action)Delegate.CreateDelegate(typeof(Action), build));
+			MethodInfo build = t.Namespace == "Scenes" ? t.GetMethod("Build", BindingFlags.Public | BindingFlags.Static, null, Type.EmptyTypes, null) : null;
+			if (build != null && build.ReturnType == typeof(void)) Host.AddScene(t.Name, (Action)Delegate.CreateDelegate(typeof(Action), build));
 		}
 	}
 }
@@ -135,7 +135,8 @@ public class Session
 	public void Step(string line)
 	{
 		string[] w = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-		WiiRemote r = w.Length > 1 && w[1].Length == 1 && char.IsDigit(w[1][0]) ? WiiInput.GetControllerState(int.Parse(w[1])) : null;
+		bool remoteStep = w[0] != "wait" && w[0] != "until-scene" && w.Length > 1;
+		WiiRemote r = remoteStep ? WiiInput.GetControllerState(int.Parse(w[1])) : null;
 		switch (w[0])
 		{
 			case "wait": Wait(F(w[1])); break;

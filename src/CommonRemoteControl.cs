@@ -96,6 +96,27 @@ public class CommonRemoteControl : MonoBehaviour {
 		currentPos[playerNumber] = newPos;
 	}
 
+	public void SoftSetCurrentPosition(int playerNumber, Vector2 newPos) {	// Set a new position for a cursor that is not held
+		if(!cursorHold[playerNumber]) { currentPos[playerNumber] = newPos; }
+	}
+
+	public void ResetCursors() {										// Put every cursor back in the middle and release it.
+		for(int i=0;i<4;i++) {
+			currentPos[i] = new Vector2(Screen.width*0.5f, Screen.height*0.5f);
+			cursorHold[i] = false;
+		}
+	}
+
+	void OnGUI() {														// Draw the cursors and keep where they are.
+		if(!isCursorVisible) { return; }
+		for(int i=0;i<4;i++) {
+			if(humanPlayer[i] && (WiiDeviceType)WiiInput.GetControllerState((uint)i).deviceType != WiiDeviceType.None) {
+				cursorPos[i] = new Rect(currentPos[i].x - cursorSize*0.5f, currentPos[i].y - cursorSize*0.5f, cursorSize, cursorSize);
+				if(curTextures[i] != null) { GUI.DrawTexture(cursorPos[i], curTextures[i]); }
+			}
+		}
+	}
+
 
 	public void DoWiimoteRumble(int pNumber, float time) {				// Starts a rumble for either a wiimote or wii U pro controller. 
 		if(WiiInput.IsRumbleMotorPlaybackPlaying(pNumber)) { return; }
@@ -200,9 +221,7 @@ public class CommonRemoteControl : MonoBehaviour {
 	}
 
 	public Vector2 GetCursorPosition(int playerNumber) {				// Get the center of the cursor box
-		Vector2 tempVec = new Vector2(cursorPos[playerNumber].x + cursorPos[playerNumber].width*0.5f,
-		                              cursorPos[playerNumber].y + cursorPos[playerNumber].height*0.5f);
-		return tempVec;
+		return currentPos[playerNumber];
 	}
 
 	public void EnableCursors() {										// Turn on the DPD.

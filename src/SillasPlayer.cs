@@ -279,7 +279,7 @@ public class SillasPlayer : MonoBehaviour {
 		for (int i = 0; i < chairs.Length; i++) {
 			string who = ((chairs[i].GetComponent(typeof(SillasChair)) as SillasChair).owner);
 			distances[i] = (who == "" ? 
-							Vector2.Distance(transform.position, chairs[i].transform.position) : 
+							Vector3.Distance(transform.position, chairs[i].transform.position) : 
 				            666);
 		}
 		// the minimum distance of the closest chair

@@ -96,7 +96,7 @@ public partial class TournamentHUD : MonoBehaviour
 			for(int k = 0; k < 3; k++)
 				medalValues[p][k] = scores[p, k];
 				
-			int characterNumber = currentPlayers[p].characterNumber;
+			int characterNumber = (int)currentPlayers[p].characterNumber;
 				
 			toysHUD[characterNumber].enabled = true;
 			
@@ -222,7 +222,7 @@ public partial class TournamentHUD : MonoBehaviour
 		}
 		else
 		{
-			int characterNumber = currentPlayers[player].characterNumber;
+			int characterNumber = (int)currentPlayers[player].characterNumber;
 			
 			toysHUD[characterNumber].texture = toysTextures[characterNumber * 3 + toyCounts[player]];
 			
@@ -400,7 +400,7 @@ public partial class TournamentHUD : MonoBehaviour
 			commonGameHUD.AddEndAction();
 	
 		showMessage = false;
-		if(launchMiniGame)
+		if(launchMiniGame || manager.currentState == TournamentGameState.WaitAndRun)
 			commonGameHUD.PlayMiniGame();
 	}
 	

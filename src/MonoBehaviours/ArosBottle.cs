@@ -204,7 +204,7 @@ public class ArosBottle : MonoBehaviour
                     (GameObject)Instantiate(explosion, transform.position, Quaternion.identity);
                 Destroy(hitEffect, 1);
 
-                gameMaster.SetState((ArosState.WaitBomb));
+                gameMaster.SetState((int)(ArosState.WaitBomb));
             }
 
             audioManager.Play(audioOnHit, transform);

@@ -386,7 +386,7 @@ public class PanesGameState : MonoBehaviour
                 if (i == winnerIndex)
                 {
                     tempObj.myGameMaster.DoShowGameMaster(true);
-                    commonHUD.DoShowIndividualGlow(i, true);
+                    commonHUD.DoShowIndividualGlow(i, true, false);
                     commonHUD.DoAnimateGlow(i);
                 }
                 else if (winnerIndex != -1)

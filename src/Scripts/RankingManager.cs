@@ -24,7 +24,7 @@ public class RankingManager : MonoBehaviour
     
     /* Audio */
     private AudioManager sndManager;
-    private AudioSource[] voiceSources;
+    private AudioSource[] voiceSources = new AudioSource[4];
     private MessageContainer messageContainer; 
     
     /* Textures */
@@ -55,7 +55,7 @@ public class RankingManager : MonoBehaviour
     private float cursorSize;
     private Vector3 pos;
     private Vector2 texturePos;
-    private bool firstNext;
+    private bool firstNext = true;
     private bool killCursor;
     
     private float timePerCharacter;
@@ -134,8 +134,8 @@ public class RankingManager : MonoBehaviour
             t_Score[a].text = textToBeDisplayed[indexPositions[a]];            
             
             faceChanger.ChangeExpressionTo((ChavoCharacters)a,Expressions.Sonrisa);
-            characterInstances[characters[a].characterNumber].animation["IdleWait"].wrapMode = WrapMode.Loop;
-            characterInstances[characters[a].characterNumber].animation.Play("IdleWait");
+            characterInstances[(int)characters[a].characterNumber].animation["IdleWait"].wrapMode = WrapMode.Loop;
+            characterInstances[(int)characters[a].characterNumber].animation.Play("IdleWait");
         }
         
         StartCoroutine( DoAnimateAndPlaySounds() );
@@ -178,15 +178,15 @@ public class RankingManager : MonoBehaviour
             if(nativePositions[a] == 1)
             {
                 faceChanger.ChangeExpressionTo((ChavoCharacters)characters[a].characterNumber,Expressions.Festejo);
-                characterInstances[characters[a].characterNumber].animation.Play("HappyStart");
-                voiceSources[a] = sndManager.Play(sndVoicesHappy[characters[a].characterNumber],Camera.main.transform,.6f,1.0f,false,false);
+                characterInstances[(int)characters[a].characterNumber].animation.Play("HappyStart");
+                voiceSources[a] = sndManager.Play(sndVoicesHappy[(int)characters[a].characterNumber],Camera.main.transform,.6f,1.0f,false,false);
                 StartCoroutine(DoCallHappyLoopAnimation(a));
             }
             else
             {
                 faceChanger.ChangeExpressionTo((ChavoCharacters)characters[a].characterNumber,Expressions.Trizteza);
-                characterInstances[characters[a].characterNumber].animation.Play("SadStart");
-                voiceSources[a] = sndManager.Play(sndVoicesSad[characters[a].characterNumber],Camera.main.transform,.6f,1.0f,false,false);
+                characterInstances[(int)characters[a].characterNumber].animation.Play("SadStart");
+                voiceSources[a] = sndManager.Play(sndVoicesSad[(int)characters[a].characterNumber],Camera.main.transform,.6f,1.0f,false,false);
                 StartCoroutine(DoCallSadLoopAnimation(a));
             }
             yield return new WaitForSeconds(timePerCharacter);
@@ -199,11 +199,11 @@ public class RankingManager : MonoBehaviour
     #region DoCallHappyLoopAnimation()
     IEnumerator DoCallHappyLoopAnimation(byte index)
     {
-        yield return new WaitForSeconds(characterInstances[characters[index].characterNumber].animation["HappyStart"].length);
+        yield return new WaitForSeconds(characterInstances[(int)characters[index].characterNumber].animation["HappyStart"].length);
         if(lockSnd){yield break;}
         
-        characterInstances[characters[index].characterNumber].animation["HappyLoop"].wrapMode = WrapMode.Loop;
-        characterInstances[characters[index].characterNumber].animation.Play("HappyLoop");
+        characterInstances[(int)characters[index].characterNumber].animation["HappyLoop"].wrapMode = WrapMode.Loop;
+        characterInstances[(int)characters[index].characterNumber].animation.Play("HappyLoop");
         winnerParticles[index].ParticlesActivation(true);
     }
     #endregion
@@ -212,14 +212,19 @@ public class RankingManager : MonoBehaviour
     #region DoCallSadLoopAnimation()
     IEnumerator DoCallSadLoopAnimation(byte index)
     {
-        yield return new WaitForSeconds(characterInstances[characters[index].characterNumber].animation["SadStart"].length);
+        yield return new WaitForSeconds(characterInstances[(int)characters[index].characterNumber].animation["SadStart"].length);
         if(lockSnd){yield break;}
         
-        characterInstances[characters[index].characterNumber].animation["SadLoop"].wrapMode = WrapMode.Loop;
-        characterInstances[characters[index].characterNumber].animation.Play("SadLoop");
+        characterInstances[(int)characters[index].characterNumber].animation["SadLoop"].wrapMode = WrapMode.Loop;
+        characterInstances[(int)characters[index].characterNumber].animation.Play("SadLoop");
     }
     #endregion
     // end of DoCallSadLoopAnimation()
+    
+    void Update()
+    {
+        CheckButtons();
+    }
     
     #region CheckButtons()
     void CheckButtons()
@@ -350,7 +355,7 @@ public class RankingManager : MonoBehaviour
                 
                 for (int i=0;i<4;i++)
                 {
-                    PlayerPrefs.SetInt("P"+i+"Char", characters[i].characterNumber);
+                    PlayerPrefs.SetInt("P"+i+"Char", (int)characters[i].characterNumber);
                     PlayerPrefs.SetInt("P"+i+"Status", characters[i].npcPlayer?1:0);
                     PlayerPrefs.SetInt("P"+i+"NonInvited", gameStateMaster.nonInvitedPlayer[i]?1:0);
                 }

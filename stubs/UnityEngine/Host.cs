@@ -161,6 +161,8 @@ namespace UnityEngine
 			string msg = e.GetType().Name + ": " + e.Message;
 			string[] lines = (e.StackTrace ?? "").Split('\n');
 			if (lines.Length > 0) msg += " " + lines[0].Trim();
+			// each distinct error is printed once
+			if (Errors.Contains(msg)) return;
 			Errors.Add(msg);
 			Debug.LogError(msg);
 		}

@@ -84,7 +84,14 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity;
+		public Vector3 angularVelocity;
+		Vector3 m_Velocity;
+		// as Unity does, a velocity that is not a number is refused (Unity logs "rigidbody.velocity assign attempt ... is not valid")
+		public Vector3 velocity
+		{
+			get { return m_Velocity; }
+			set { if (!float.IsNaN(value.x + value.y + value.z)) m_Velocity = value; }
+		}
 		public bool useGravity = true, isKinematic, freezeRotation;
 		public float mass = 1f, drag, angularDrag = 0.05f;
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }

@@ -236,8 +236,15 @@ namespace UnityEngine
 		public static float movieLength = 3f;
 		static float s_End = -1;
 		public static string prepared;
-		public static void Prepare(string path, bool loop, int flags) { prepared = path; }
-		public static void Play(int x, int y, int w, int h) { s_End = Time.realtimeSinceStartup + movieLength; }
+		static bool s_Ready;
+		// a prepared movie plays once
+		public static void Prepare(string path, bool loop, int flags) { prepared = path; s_Ready = true; }
+		public static void Play(int x, int y, int w, int h)
+		{
+			if (!s_Ready) return;
+			s_Ready = false;
+			s_End = Time.realtimeSinceStartup + movieLength;
+		}
 		public static bool IsPlaying() { return Time.realtimeSinceStartup < s_End; }
 		public static void Stop() { s_End = -1; }
 	}

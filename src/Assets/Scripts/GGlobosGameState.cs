@@ -4,7 +4,7 @@ using System.Collections;
 public class GGlobosGameState : MonoBehaviour {
 	
 	public GGlobosState gameState = GGlobosState.CameraIntro;
-	private bool[] playersData;
+	private bool[] playersData = new bool[4];
 	public GameObject hudManagerObj;
 	public TimerManager timeManager;
 	CommonRemoteControl playersCursors;
@@ -18,7 +18,7 @@ public class GGlobosGameState : MonoBehaviour {
 	
 	private selectedPlayer[] masterPlayersData;
 	private GameStateMaster stateMaster;
-	private int[] playerNumbers;
+	private int[] playerNumbers = new int[]{0, 1, 2, 3};
 	
 	private bool coversOpen = false;
 
@@ -39,6 +39,7 @@ public class GGlobosGameState : MonoBehaviour {
 	private bool warningTimeDone = false;
 	
 	public int[] points = new int[4];
+	public int[] activeBallonCountPlayers = new int[4];
 	
 	public bool filledHUD = false;
 	
@@ -54,9 +55,9 @@ public class GGlobosGameState : MonoBehaviour {
 	private float movingBaseTime = 20.0f;
 	public int[][] basesPosibilities;
 	private int curPosibility = -1;
-	Vector3[] basesPositions;
-	Material[] basesMaterials;
-	Material[] ballonMaterials;
+	Vector3[] basesPositions = new Vector3[4];
+	Material[] basesMaterials = new Material[4];
+	Material[] ballonMaterials = new Material[4];
 
 	public GGlobosAudioClips audioClips;
 

@@ -89,6 +89,53 @@ public class MoveController : MonoBehaviour
 		myAnimation = gameObject.GetComponentInChildren (typeof(Animation))as Animation;
 		} 
 	
+	//Current speed of the movement
+		public float speed {
+				get{ return currentSpeed; }
+		}
+
+	//Move towards the target point or along the target direction at the speed of the current movement, playing its sequence
+		void FixedUpdate ()
+		{
+				if (!enableMoveController || controller == null) {
+						return;
+				}
+				if (currentMovementType == MovementType.Other && Time.time > elapsedTime) {
+						currentMovementType = previousMovementType;
+						targetMode = previousTargetMode;
+				}
+				Vector3 move = Vector3.zero;
+				if (targetMode == TargetMode.TargetPoint) {
+						move = targetPoint - transform.position;
+				} else if (targetMode == TargetMode.TargetDirection) {
+						move = targetDirection;
+				}
+				if (!considerY) {
+						move.y = 0;
+				}
+				currentSpeed = currentMovementType == MovementType.Running ? runTopSpeed : currentMovementType == MovementType.Other ? otherTopSpeed : 0;
+				string sequence = currentMovementType == MovementType.Running ? runSequence : currentMovementType == MovementType.Other ? otherSequence : currentMovementType == MovementType.Stop && animationStopName != "" ? animationStopName : idleSequence;
+				if (move.magnitude < 0.01f || currentSpeed == 0) {
+						currentSpeed = 0;
+						sequence = idleSequence;
+						move = Vector3.zero;
+				} else {
+						float step = currentSpeed * Time.fixedDeltaTime;
+						move = (targetMode == TargetMode.TargetPoint && move.magnitude < step) ? move : move.normalized * step;
+						if (move.x != 0 || move.z != 0) {
+								transform.forward = new Vector3 (move.x, 0, move.z);
+						}
+				}
+				if (!considerY) {
+						move.y -= gravity * Time.fixedDeltaTime * Time.fixedDeltaTime;
+				}
+				controller.Move (move);
+				if (myAnimation && sequence != "" && sequence != currentSequenceName) {
+						currentSequenceName = sequence;
+						myAnimation.CrossFade (sequence);
+				}
+		}
+
 	//Change the sequence to otherSequence
 		void OnTriggerEnter (Collider otherCollider)
 		{

@@ -99,8 +99,9 @@ public class SaltaLaCuerdaManager : MonoBehaviour {
 		for (int a=0;a<players.Length;a++) {
 			if (playersData[a]) {
       			players[a].gameObject.AddComponent(typeof(SaltaLaCuerdaHumanPlayer));
+			} else {
+				players[a].gameObject.AddComponent(typeof(SaltaLaCuerdaCPUPlayer));
 			}
-			players[a].gameObject.AddComponent(typeof(SaltaLaCuerdaCPUPlayer));
 		}
 		
 		playersCursors = FindObjectOfType( typeof( CommonRemoteControl ) ) as CommonRemoteControl;

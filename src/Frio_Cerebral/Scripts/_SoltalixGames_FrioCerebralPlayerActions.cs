@@ -128,7 +128,7 @@ public class FrioCerebralPlayerActions : MonoBehaviour {
 	}
 	
 	public void EatIceCream() {
-		FCGameState.faceChanger.ChangeExpressionTo((SoltalixCharacters)FCGameState.playersData[playerNumber-1].characterNumber, Expressions.Comiendo1);
+		FCGameState.faceChanger.ChangeExpressionTo((ChavoCharacters)FCGameState.playersData[playerNumber-1].characterNumber, Expressions.Comiendo1);
 		Instantiate(FCGameState.eatParticles, playerIceCream.transform.position, transform.rotation);
 		if (firstSip) {
 			childAnimations.Play("eat");
@@ -164,7 +164,7 @@ public class FrioCerebralPlayerActions : MonoBehaviour {
 	
 	IEnumerator WaitForSoundToEnd() {
 		yield return new WaitForSeconds(source.clip.length);
-		FCGameState.faceChanger.ChangeExpressionTo((SoltalixCharacters)FCGameState.playersData[playerNumber-1].characterNumber, Expressions.Comiendo2);
+		FCGameState.faceChanger.ChangeExpressionTo((ChavoCharacters)FCGameState.playersData[playerNumber-1].characterNumber, Expressions.Comiendo2);
 		playingEatSound = false;
 	}
 	

@@ -106,7 +106,7 @@ public class PanesCPUPlayer : MonoBehaviour {
 	IEnumerator DoMoveToTarget(Transform move_Target, bool movingToBread, bool isACorrectMovement){
 
 		//get bread to compare
-		GameObject CPUBread = (GameObject)playerScript.breads[playerNumber-1];
+		GameObject CPUBread = (GameObject)playerScript.breads[playerNumber];
 		PanesBread NPCBread = (PanesBread)CPUBread.GetComponent(typeof(PanesBread));
 
 		// variables for animation
@@ -206,7 +206,7 @@ public class PanesCPUPlayer : MonoBehaviour {
 			// If it has reach all ingredients
 			if(curIngredient == NPCBread.ingredients.Length){
 				bool correctBread = NPCBread.CompareWithMasterBread(playerScript.gameState.masterBread);
-				StartCoroutine(DoMoveToTarget(((Component)playerScript.breadStation[playerNumber-1]).gameObject.transform, true, correctBread));
+				StartCoroutine(DoMoveToTarget(((Component)playerScript.breadStation[playerNumber]).gameObject.transform, true, correctBread));
 			}else{
 				StartCoroutine(DoSeekAnIngredient());
 			}

@@ -91,6 +91,7 @@ public class RalnevexHitTarget : MonoBehaviour {
             }
 
             p.PlayRegreatSound();
+            ralnevexGS.playersScore[p.player.playerNumber]++;
 
             audioContainer.PlayMetalSound(col.transform);
             ralnevexGS.audioManager.Play(ralnevexGS.snd_ralnevex_bell, transform);

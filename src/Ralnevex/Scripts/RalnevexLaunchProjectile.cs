@@ -20,6 +20,20 @@ public class RalnevexLaunchProjectile : MonoBehaviour
     public AudioClip[] snd_tumba_canon;
     public AudioClip snd_tumba_charge;
 
+    // The gun's parts are its children of the same names; it starts loaded
+    void Awake()
+    {
+        ralnevexGS = (RalnevexGameState)FindObjectOfType(typeof(RalnevexGameState));
+        button = transform.Find("button");
+        bbutton = transform.Find("bbutton");
+        hornBall = transform.Find("hornBall");
+        initialScale = bbutton.localScale;
+        finalScale = initialScale * scaleDown;
+        incrementDown = 0.1f;
+        incrementUp = 0.02f;
+        isInstantiate = true;
+    }
+
     void Update()
     {
         if (isScaling)

@@ -41,6 +41,8 @@ public class FruitsFruit : MonoBehaviour
 		
 		// save the initial position
 		initialPosition = this.transform.position;
+		// keep the scale the scene gives the fruit
+		fruitHeavyScale = fruitLightScale = goldenFruitScale = this.transform.localScale;
 
 		// assigning a reference to the component manager
 		manager = FindObjectOfType(typeof(FruitsManager)) as FruitsManager;

@@ -28,6 +28,34 @@ public class ArosHumanPlayer : MonoBehaviour {
 		madeThrow = true;
 		throwTime = 0.0f;
 		maxForceX = 340.0f;
+		canThrow = true;
+	}
+	
+	void Update () {
+		if(Time.timeScale == 0)
+			return;
+		
+		thisMote = WiiInput.GetControllerState(playerNumber);
+		
+		//Despues de un tiro se espera maxThrowTime y que se suelte B
+		if(madeThrow) {
+			throwTime += Time.deltaTime;
+			if(throwTime >= maxThrowTime && !thisMote.GetButton(WiiButton.B)) {
+				madeThrow = false;
+				currForce = Vector3.zero;
+			}
+			return;
+		}
+		
+		//Con B presionado se mide el movimiento del control, al soltarlo se lanza el aro
+		if(thisMote.GetButton(WiiButton.B)) {
+			currForce.x = Mathf.Max(currForce.x, Mathf.Min(thisMote.acceleration.magnitude * 100.0f, maxForceX));
+		}
+		else if(currForce.x > 0 && canThrow) {
+			currentRing = thisPlayer.MakeThrow(250.0f + currForce.x, 0.0f);
+			madeThrow = true;
+			throwTime = 0.0f;
+		}
 	}
 	
 	public void DoCoolDown() {

@@ -26,6 +26,7 @@ public class ArosPlayer : MonoBehaviour {
 		}
 		
 		audioManager = FindObjectOfType(typeof(AudioManager)) as AudioManager;
+		StartPosition.x = transform.position.x;
 	}
 	
 	public GameObject MakeThrow (float forceZ, float forceY) {

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class AnimalarioManager : MonoBehaviour {
 	//Locais para setar os pontos do jogador
-	private byte[] playersPlaces;
+	private byte[] playersPlaces = new byte[4];
 
 	//Info sobre resultado do jogador para saber qual é colocado
 	public struct playerInfoScore 
@@ -13,11 +13,11 @@ public class AnimalarioManager : MonoBehaviour {
 	}
 	
 	//Vetor de infos do score dos jogadores (no caso 4 jogadores
-	private playerInfoScore[] scoreInfo;
+	private playerInfoScore[] scoreInfo = new playerInfoScore[4];
 	
 	
 	//Resultados do jogo - "Score" final de cada jogador
-	private string[] playerPlaces;
+	private string[] playerPlaces = new string[4];
 	
 	// Game Managers
 	private TournamentManager tournamentManager;
@@ -54,7 +54,7 @@ public class AnimalarioManager : MonoBehaviour {
 	private AnimalarioPlayer[] players;							// Objeto de dados dos jogadores
 	public GameObject[] playerObjects;							// Objetos dos jogadores
 	public Transform[] animalarioPlayersPos;					// Onde os jogadores são instanciados
-	private bool[] playersData;
+	private bool[] playersData = new bool[4];
 
 	// HUD, controle remoto, dificuldade, tempo, referências e flag do HUD preenchido
 	private CommonHUD commonHUD;
@@ -63,7 +63,7 @@ public class AnimalarioManager : MonoBehaviour {
 	public TimerManager timeManager;										// Controle do tempo de jogo
 	private bool warningTimeDone;											// Flag do aviso de que falta pouco tempo para o fim do jogo
 	private selectedPlayer[] masterPlayersData;								// Dados pré-carregados dos selectedPlayers armazenados pelo GamestateMaster
-	private int[] playerNumbers;											// Números dos jogadores conforme substituição com dados do servidor
+	private int[] playerNumbers = new int[] {0, 1, 2, 3};											// Números dos jogadores conforme substituição com dados do servidor
 
 	// Cameras
 	private Vector3 finalCameraPos;											// Posição final da câmera

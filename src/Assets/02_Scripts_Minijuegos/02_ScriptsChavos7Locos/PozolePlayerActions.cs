@@ -75,7 +75,7 @@ public class PozolePlayerActions : MonoBehaviour {
 		mouthIsHot= false;
 		
 		//Inicializa la bola con el personaje correspondiente
-		face = pozoleGS.playersFaces[pozoleGS.playersData[playerNumber-1].characterNumber];
+		face = pozoleGS.playersFaces[(int)pozoleGS.playersData[playerNumber-1].characterNumber];
 		face.color = originalFaceColor;
 	}
 	

@@ -91,7 +91,7 @@ public class GallinasCPUPlayer : MonoBehaviour {
 		while(target.target != thisPlayer.myEgg && 
 			!target.getCaught &&
 			!target.isFlying &&
-			!thisPlayer.myEgg.holdingChicken) {
+			!thisPlayer.myEgg.GetComponent<GallinasEgg>().holdingChicken) {
 				
 			// Find the bestWay to move
 			Vector3 direction = (target.transform.position - transform.position);
@@ -120,10 +120,10 @@ public class GallinasCPUPlayer : MonoBehaviour {
 	IEnumerator DoMoveToEgg() {
 		
 		// No chicken was choosen - just move egg
-		while(!thisPlayer.myEgg.holdingChicken) {
+		while(!thisPlayer.myEgg.GetComponent<GallinasEgg>().holdingChicken) {
 			
 			// Active toward the chicken
-			GameObject go = thisPlayer.myEgg.target;
+			GameObject go = thisPlayer.myEgg.GetComponent<GallinasEgg>().target;
 			Vector3 direction = go.transform.position - transform.position;
 			
 			// Normalize for uniform speed, not related with distance

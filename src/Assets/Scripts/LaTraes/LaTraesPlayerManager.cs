@@ -18,7 +18,7 @@ public class LaTraesPlayerManager : MonoBehaviour {
 				else
 					player.ControllerType = LTControllerType.AI;
 			}
-			Transform characterPlayer = Instantiate (characterPrefabs [selectedPlayers [i].characterNumber]) as Transform;
+			Transform characterPlayer = Instantiate (characterPrefabs [(int)selectedPlayers [i].characterNumber]) as Transform;
 			characterPlayer.parent = players [i];
 			characterPlayer.localPosition = Vector3.zero;
 			characterPlayer.localRotation = Quaternion.identity;

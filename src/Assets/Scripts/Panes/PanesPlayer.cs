@@ -35,6 +35,12 @@ public class PanesPlayer : MonoBehaviour {
 	public AudioClip sndDrag;
 	public AudioClip sndDrop;
 	
+	//	CPU: the breads and bread stations of the seats, the side the player moves along, the carried item
+	public GameObject[] breads;
+	public Transform[] breadStation;
+	public bool horizontal;
+	public GameObject item;
+	
 	private AudioManager sndManager;
 	
 	// Use this for initialization

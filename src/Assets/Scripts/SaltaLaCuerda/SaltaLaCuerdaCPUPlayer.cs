@@ -17,5 +17,38 @@ public class SaltaLaCuerdaCPUPlayer : MonoBehaviour
     public float minDistanceToReaction = 2.5f;
     public float maxDistanceToReaction = 2.8f;
     private bool launchGame = true;
+    private float reactionDistance;
 
+    void Start()
+    {
+        player = (SaltaLaCuerdaPlayer)GetComponent(typeof(SaltaLaCuerdaPlayer));
+        manager = (SaltaLaCuerdaManager)FindObjectOfType(typeof(SaltaLaCuerdaManager));
+        ropeRotator = GameObject.FindWithTag("Target").transform;
+        initialRopePosition = ropeRotator.position;
+        reactionDistance = Random.Range(minDistanceToReaction, maxDistanceToReaction);
+    }
+
+    // Watches the rope: when it comes closer and reaches the reaction distance, the player jumps
+    void Update()
+    {
+        currentRopePosition = ropeRotator.position;
+        float distance = Vector3.Distance(currentRopePosition, transform.position);
+        if (launchGame)
+        {
+            currentRopeDistance = distance;
+            launchGame = false;
+        }
+        currentSide = distance - currentRopeDistance;
+        currentRopeDistance = distance;
+        maxRopeDistance = Mathf.Max(maxRopeDistance, distance);
+
+        if (manager.state == SaltaLaCuerdaManager.State.Running && player.state == SaltaLaCuerdaPlayer.State.Idle
+            && currentSide < 0 && currentRopeDistance <= reactionDistance)
+        {
+            player.DoJump();
+            count++;
+            /* each jump reacts at another distance of the window */
+            reactionDistance = Random.Range(minDistanceToReaction, maxDistanceToReaction);
+        }
+    }
 }

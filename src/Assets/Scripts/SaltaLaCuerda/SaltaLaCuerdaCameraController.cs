@@ -63,6 +63,7 @@ public class SaltaLaCuerdaCameraController : MonoBehaviour
         distance = 1f;
         blockItween = true;
         camera.fieldOfView = maxFieldOfView;
+        manager.StartGame();
     }
     private void LateUpdate()
     {

@@ -36,6 +36,6 @@ public class SaltaLaCuerdaLoadSoundBundles : MonoBehaviour {
     }
     public void KillBundle()
     {
-        WiiDVDFile.UnloadAssetBundle("/Bundles/Audio/SaltaLaCuerda/SaltaLaCuerda" + optionsData.language + ".unity3d", (int)(ushort)((optionsData.language) + gameID));
+        WiiDVDFile.UnloadAssetBundle("/Bundles/Audio/SaltaLaCuerda/SaltaLaCuerda" + optionsData.language + ".unity3d", (ushort)((optionsData.language) + gameID));
     }
 }

@@ -37,8 +37,8 @@ public class VacasGameState : MonoBehaviour {
 	private TurnHandler turnHandler;
 	private bool waitingForHUD = false;
 	private FaceChanger faceChanger;
-	private byte[] playerPlaces;
-	string[] scoreData;
+	private byte[] playerPlaces = new byte[4];
+	string[] scoreData = new string[4];
 	private TournamentManager tournamentManager;
 	private Menu menuManager;
 	

@@ -258,6 +258,58 @@ public class SelectionScreenManager : MonoBehaviour {
     hours *= 3600;
   }
 
+  private void Update() {
+    pos = new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y / Screen.height, 0);
+    switch (currentScreen) {
+      case MenuState.Intro:
+      case MenuState.Start:
+        guiTextureTitle.enabled = true;
+        guiTexturePressA.enabled = true;
+        currentScreen = MenuState.WaitForInput;
+        StartCoroutine(DoAnimateBall());
+        break;
+      case MenuState.WaitForInput: CheckIntroInput(); break;
+      case MenuState.ModeSelection: DoCheckForPrincipalInput(); break;
+      case MenuState.CupSelection: DoCheckForCupSelectionInput(); break;
+      case MenuState.Options: CheckOptionsInputs(); break;
+      case MenuState.CharacterSelection:
+        if (!DoCheckForSelectionInput()) { break; }
+        for (byte i = 0; i < 4; i++) {
+          WiiRemote remote = WiiInput.GetControllerState(i);
+          if (cooldownSelection[i] || (WiiDeviceType)remote.deviceType == WiiDeviceType.None) { continue; }
+          Vector2 cursor = commonControl.GetCurrentPosition(i);
+          RaycastHit hit;
+          byte shield;
+          if (!currentPlayers[i].npcPlayer && remote.GetButtonDown(WiiButton.A)
+              && Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(cursor.x, Screen.height - cursor.y, 0)), out hit, 1000f)
+              && byte.TryParse(hit.collider.gameObject.name, out shield) && shield < 4 && availablePlayers[shield]) {
+            SelectCharacter(shield, i, hit);
+            DrawCharacterSelection();
+          }
+          else if (currentPlayers[i].npcPlayer && (remote.GetButtonDown(WiiButton.B) || (i > 0 && remote.GetButtonDown(WiiButton.Minus)))) {
+            ReleaseCharacter(i);
+            DrawCharacterSelection();
+          }
+        }
+        break;
+      case MenuState.Moving:
+        if (cameraAnimation.isPlaying) { break; }
+        if (nextScreen == MenuState.CharacterSelection) {
+          commonControl.EnableCursors();
+          commonControl.ResetCursors();
+          cameraAnimation.Play("SelectionLoop");
+          DrawCharacterSelection();
+          currentScreen = nextScreen;
+        }
+        else {
+          cameraAnimation.Play("PrincipalLoop");
+          currentScreen = MenuState.Waiting;
+          StartCoroutine(DoWaitAndChangeMyState(nextScreen, 0f, 0f));
+        }
+        break;
+    }
+  }
+
   private void DrawtheSliders() {
     drawSliders = true;
   }

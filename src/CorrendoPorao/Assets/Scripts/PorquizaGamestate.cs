@@ -70,7 +70,7 @@ public class PorquizaGamestate : MonoBehaviour
 					players.GetChild(i).gameObject.AddComponent(typeof(PorquizaAIInput));
 				}
 
-				Transform character = Instantiate(characterPrefabs[selectedMetaPlayers[playerActions.playerNumber - 1].characterNumber]) as Transform;
+				Transform character = Instantiate(characterPrefabs[(int)selectedMetaPlayers[playerActions.playerNumber - 1].characterNumber]) as Transform;
 				character.parent = players.GetChild(i);
 				character.localPosition = Vector3.zero;
 				character.localRotation = Quaternion.identity;

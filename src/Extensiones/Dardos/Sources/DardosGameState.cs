@@ -30,6 +30,8 @@ public class DardosGameState : MonoBehaviour {
 	//private
 	private GameStateMaster masterState;
 	private float[,] iaCPUValues = new float[,]{{0.5f,0.5f},{0.4f,0.6f},{0.8f,0.3f},{0.5f,0.7f}};
+	public Vector2 cpuBoardLimit;	//screen fraction: start, range
+	public float cpuThrowForce;
 	private selectedPlayer[] playerSettings;
 	private byte[] playersPlaces= new byte[4];
 	private string[] textData = new string[]{"0","0","0","0"};
@@ -76,6 +78,7 @@ public class DardosGameState : MonoBehaviour {
 				temp.enabled = false;	
 				temp.playerNumber = i;
 				temp.CreateCPUPlayer(iaCPUValues[i,0], iaCPUValues[i, 1]);
+				temp.setPlayer(cpuBoardLimit, cpuThrowForce);
 			}
 		}
 		

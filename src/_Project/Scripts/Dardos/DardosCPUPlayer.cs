@@ -6,9 +6,9 @@ public class DardosCPUPlayer : MonoBehaviour {
 	public int playerNumber;
 	private float playerSpeed;
 	private float playerThrow;
-	private float[] currentPoint;
-	private float[] targetPoint;
-	private float[] originalPoint;
+	private float[] currentPoint = new float[2];
+	private float[] targetPoint = new float[2];
+	private float[] originalPoint = new float[2];
 	private float CurrentTime;
 	private Vector2 boardLimit;
 	private float defaultForce;

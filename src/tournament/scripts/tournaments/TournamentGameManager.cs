@@ -246,16 +246,16 @@ public class TournamentGameManager : MonoBehaviour {
                     nextGame = tournamentManager.LoadNextGame();
                     currentState=TournamentGameState.WaitAndRun;
                 } else {
-                    cameraControl.SetTarget(players[playerSelection[currentPlayer].characterNumber].transform, (byte)(players[playerSelection[currentPlayer].characterNumber].currentSquare+1), players[playerSelection[currentPlayer].characterNumber].characterObject.transform.position);
+                    cameraControl.SetTarget(players[(int)playerSelection[currentPlayer].characterNumber].transform, (byte)(players[(int)playerSelection[currentPlayer].characterNumber].currentSquare+1), players[(int)playerSelection[currentPlayer].characterNumber].characterObject.transform.position);
                     currentState = TournamentGameState.WaitingCamera;
-                    players[playerSelection[currentPlayer].characterNumber].characterObject.teleporting=false;
+                    players[(int)playerSelection[currentPlayer].characterNumber].characterObject.teleporting=false;
                 }
                 
                 break;
 
             case TournamentGameState.Moving:
-                if(players[playerSelection[currentPlayer].characterNumber].PlayerIdle()){
-                    byte currentSquare =(byte)players[playerSelection[currentPlayer].characterNumber].currentSquare;
+                if(players[(int)playerSelection[currentPlayer].characterNumber].PlayerIdle()){
+                    byte currentSquare =(byte)players[(int)playerSelection[currentPlayer].characterNumber].currentSquare;
                     tournamentManager.UpdatePlayerPlaces(currentSquare,(byte) currentPlayer);
                     currentPositions = tournamentManager.GetPlayersPlaces();
                     currentState = TournamentGameState.Idle;
@@ -283,14 +283,14 @@ public class TournamentGameManager : MonoBehaviour {
             case TournamentGameState.WaitingRoulette:
                 if(dice.IdleRoulette()){
                     if(lastState == TournamentGameState.WaitingPlayer){
-                        players[playerSelection[currentPlayer].characterNumber].NewThrow((byte)(currentThrown+1));
+                        players[(int)playerSelection[currentPlayer].characterNumber].NewThrow((byte)(currentThrown+1));
                         currentState = TournamentGameState.Moving;
                         cameraControl.SetFollowMode();
                     }
                     if(lastState == TournamentGameState.SetUp){
                         currentState = TournamentGameState.WaitingPlayer;
                         lapse = 0;
-                        players[playerSelection[currentPlayer].characterNumber].DoCry(3);
+                        players[(int)playerSelection[currentPlayer].characterNumber].DoCry(3);
                     }
                 }
                 if(lastState == TournamentGameState.WaitingPlayer && wtf && playerSelection[currentPlayer].npcPlayer)
@@ -298,7 +298,7 @@ public class TournamentGameManager : MonoBehaviour {
                     if(commonControl.GetButtonUp((int)currentPlayer,WiiButton.A))
 					{
                         wtf=false;
-                        players[playerSelection[currentPlayer].characterNumber].finishCry=true;
+                        players[(int)playerSelection[currentPlayer].characterNumber].finishCry=true;
 						dice.UptadeTypeAndNumPlayer();
                     }
                 }
@@ -319,7 +319,7 @@ public class TournamentGameManager : MonoBehaviour {
 					audioContainer.PlayInterfasStartSound();
                     dice.EnterRoulette();
                     currentState = TournamentGameState.WaitingRoulette;
-                    lastState = TournamentGameState.Idle;
+                    lastState = TournamentGameState.SetUp;
                 }
                 break;
             case TournamentGameState.WaitAndRun:
@@ -912,7 +912,7 @@ public class TournamentGameManager : MonoBehaviour {
             currentSquareType= SquareTypes.Steal;
             break;
         }
-        int currentSquare = (byte)players[playerSelection[nextPlayer].characterNumber].currentSquare;
+        int currentSquare = (byte)players[(int)playerSelection[nextPlayer].characterNumber].currentSquare;
         for(int i = currentSquare; i < SquaresValues.Length; i ++)
         {
             if( currentSquareType == SquaresValues[i] && i != currentSquare)

@@ -688,6 +688,27 @@ public class CommonHUD : MonoBehaviour
 		return filledReferences;
 	}
 	
+	// The cup's board: the instructions after its intro, the HUD animation around a double message, the minigame after it
+	public void ActivateHUDIntro()
+	{
+		(FindObjectOfType(typeof(TournamentGameManager)) as TournamentGameManager).LaunchInstructions();
+	}
+	
+	public void AddBeginAction()
+	{
+		StartCoroutine(GUIAnimation.PlayAnimation());
+	}
+	
+	public void AddEndAction()
+	{
+		StartCoroutine(GUIAnimation.PlayAnimation());
+	}
+	
+	public void PlayMiniGame()
+	{
+		(FindObjectOfType(typeof(TournamentGameManager)) as TournamentGameManager).launchMiniGame = true;
+	}
+	
 	private void ChangeLanguageProps()
 	{
 		optionsData = gameOptions.getOptionsData();

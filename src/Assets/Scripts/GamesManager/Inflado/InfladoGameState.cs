@@ -60,7 +60,7 @@ public class InfladoGameState : MonoBehaviour
 				else
 					playerHolder.GetChild(i).gameObject.AddComponent(typeof(InfladoAIInput));
 					
-				replaceChar = (Transform) Instantiate(characterPrefabs[selected.characterNumber]);
+				replaceChar = (Transform) Instantiate(characterPrefabs[(int)selected.characterNumber]);
 
 				
 				Vector3 pos;

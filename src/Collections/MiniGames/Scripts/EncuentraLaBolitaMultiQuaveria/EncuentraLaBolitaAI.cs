@@ -41,6 +41,52 @@ public class EncuentraLaBolitaAI : MonoBehaviour {
 		SearchForCapsule();
 	}
 	
+	// While it is time to pick, move the cursor to the capsule and select it; look for another one if it is taken
+	void Update() {
+		if(Time.timeScale == 0) { return; }
+		int player = ELBCursorBehavior.playerNumber - 1;
+		if(ELBGameState.timeToPick && !timetpick) {
+			SearchForCapsule();
+		}
+		timetpick = ELBGameState.timeToPick;
+		alrpickd = ELBCursorBehavior.alreadyPick;
+		if(!timetpick || alrpickd) {
+			flagSelected = false;
+			return;
+		}
+		alrusd = ELBCapsuleBehavior.alreadyUsed;
+		if(alrusd) {
+			SearchForCapsule();
+			return;
+		}
+		// The cursor rests on the capsule since the last frame: select it
+		if(flagSelected) {
+			flagSelected = false;
+			ELBCursorBehavior.DoRayCast();
+			didRay = true;
+			if(!ELBCursorBehavior.alreadyPick) {
+				SearchForCapsule();
+			}
+			return;
+		}
+		serchngcapsl = false;
+		movngcursor = true;
+		// The capsule's screen point, in the cursor's coordinates (y from the top)
+		newXPos = ELBCapsuleBehavior.current2DPos.x;
+		newYPos = Screen.height - ELBCapsuleBehavior.current2DPos.y;
+		currentPos = commonRC.GetCurrentPosition(player);
+		moveDirection = new Vector2(newXPos, newYPos) - currentPos;
+		if(moveDirection.magnitude > detectionDistance) {
+			currentPos += moveDirection.normalized * moveSpeed;
+		}
+		else {
+			currentPos = new Vector2(newXPos, newYPos);
+			movngcursor = false;
+			flagSelected = true;
+		}
+		commonRC.SetCurrentPosition(player, currentPos);
+	}
+	
 	void SearchForCapsule() {
 		serchngcapsl = true;
 		movngcursor = false;

@@ -322,7 +322,7 @@ public class GUIManager : MonoBehaviour {
 			PlayerPrefs.SetInt ("InitialScene", 1);
 			selectedPlayer[] temp = masterState.getSelectedPlayers();
 			for(int i=0; i<4; i++){
-			PlayerPrefs.SetInt ("P" + i + "Char", temp[i].characterNumber);
+			PlayerPrefs.SetInt ("P" + i + "Char", (int)temp[i].characterNumber);
 				if(temp[i].npcPlayer){
 					PlayerPrefs.SetInt ("P" + i + "Status", 1);
 				} else {

@@ -353,14 +353,14 @@ public class SillasGameState : MonoBehaviour {
 		System.Collections.ArrayList array = new System.Collections.ArrayList(scores.Length);
 		for(byte i = 0; i < scores.Length; i++)
 		{
-		    array.Add(float.Parse(scores[i].ToString() + "." + (i + 1)));
+		    array.Add(float.Parse(scores[i].ToString() + "." + (i + 1), System.Globalization.CultureInfo.InvariantCulture));
 		}
 		array.Sort();
 		int prevValue = -1;
 		int place = 0;
 		for(byte i = 0; i < playerPlaces.Length; i++)
 		{
-			string str = array[scores.Length - 1 - i].ToString();
+			string str = ((float)array[scores.Length - 1 - i]).ToString(System.Globalization.CultureInfo.InvariantCulture);
 			byte newIndex = byte.Parse(str.Substring(str.IndexOf('.') + 1, 1));
 			newIndex --;
 			int newValue = int.Parse(str.Substring(0, str.IndexOf('.')));

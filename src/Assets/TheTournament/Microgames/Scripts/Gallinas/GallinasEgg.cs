@@ -28,6 +28,11 @@ public class GallinasEgg : MonoBehaviour
     public bool inGame;
     //Particle System which indicates if we're heating
     public ParticleEmitter mySteamParticles;
+    //Read by the CPU players (GallinasCPUPlayer)
+    [HideInInspector]
+    public bool holdingChicken;
+    [HideInInspector]
+    public GameObject target;
 
     //Function to release a chicken slot
     public void DoReleaseSlot(int slotNumber)

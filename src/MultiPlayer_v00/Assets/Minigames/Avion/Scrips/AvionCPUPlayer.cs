@@ -30,6 +30,17 @@ public class AvionCPUPlayer  : MonoBehaviour {
 		blockConstuctor = GameObject.Find("World/AttachPointCilindroMundial02/CilindroMundial03").GetComponent(typeof(BlockConstructor)) as BlockConstructor;
 		thisPlayer = GetComponent(typeof(AvionPlayer)) as AvionPlayer;
 
+		//huecos de escape de cada bloque (abajo, arriba), en casillas de slotSize desde la altura minima
+		bottomTop = new Vector2(22.5f, 24.5f);
+		slotSize = (bottomTop.y - bottomTop.x) / 4;
+		precision = 10;
+		accurrancy = 0.5f;
+		scapeSlots = new byte[blockConstuctor.block.Length, 2];
+		for(int n = 0; n < blockConstuctor.block.Length; n++) {
+			AvionObstacles obstacles = blockConstuctor.block[n].GetComponent(typeof(AvionObstacles)) as AvionObstacles;
+			scapeSlots[n, 0] = (byte) obstacles.obstaclesUbication[0];
+			scapeSlots[n, 1] = (byte) obstacles.obstaclesUbication[1];
+		}
 
 
 	}

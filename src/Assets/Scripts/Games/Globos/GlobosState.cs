@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum GlobosState
+{
+	Intro,
+	Playing,
+	Finish
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum AvionState {
+	Intro,
+	Playing,
+	Finish,
+	Paused,
+	Win
+}

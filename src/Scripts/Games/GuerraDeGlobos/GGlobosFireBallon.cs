@@ -1,0 +1,41 @@
+using UnityEngine;
+using System.Collections;
+
+// A thrown water balloon: enabled by GGlobosPlayer.DoThrowBallon. While enableTime lasts, touching another player
+// who is not immune wets him and gives the thrower a point; it bounces once off anything else while ricochete.
+public class GGlobosFireBallon : MonoBehaviour {
+
+	public GameObject ownerPlayer;
+	public bool ricochete = false;
+	public bool enableTime = true;
+
+	void OnCollisionEnter(Collision collision){
+		if(!enabled || !enableTime) return;
+		GGlobosPlayer target = null;
+		for(Transform t = collision.transform; t != null && target == null; t = t.parent){
+			target = t.GetComponent(typeof(GGlobosPlayer)) as GGlobosPlayer;
+		}
+		if(target == null){
+			if(ricochete){
+				rigidbody.velocity -= 2 * Vector3.Dot(rigidbody.velocity, collision.contacts[0].normal) * collision.contacts[0].normal;
+				ricochete = false;
+			}
+			return;
+		}
+		if(target.gameObject == ownerPlayer || target.isImmune) return;
+		GGlobosPlayer owner = ownerPlayer.GetComponent(typeof(GGlobosPlayer)) as GGlobosPlayer;
+		target.ApplyDamage(ownerPlayer.transform);
+		owner.AddPoint();
+		enableTime = false;
+		Destroy(gameObject);
+	}
+
+	// After the fall the balloon rolls to a stop.
+	public IEnumerator DoDecreseVelocity(){
+		while(rigidbody.velocity.magnitude > 0.1f){
+			rigidbody.velocity *= 0.9f;
+			yield return new WaitForFixedUpdate();
+		}
+		rigidbody.velocity = Vector3.zero;
+	}
+}

@@ -1,0 +1,29 @@
+// A minigame loaded straight after the boot, as the free-play menu leaves it: the four players seated (true: human).
+using UnityEngine;
+
+public static class FreePlay
+{
+	public static Session Load(string scene, int seed, params bool[] humans)
+	{
+		Session s = Play.Start(Play.NewSave(), "es", seed);
+		s.Frame();
+		GameStateMaster master = Play.Find<GameStateMaster>();
+		for (byte i = 0; i < 4; i++) master.setPlayer(i, i, humans[i]);
+		Application.LoadLevel(scene);
+		s.Frame();
+		return s;
+	}
+
+	// Dense places by score, as the games rank them: 1 + the number of different better scores.
+	public static byte[] Places(int[] scores, bool higherIsBetter)
+	{
+		byte[] places = new byte[scores.Length];
+		for (int i = 0; i < scores.Length; i++)
+		{
+			System.Collections.Generic.HashSet<int> better = new System.Collections.Generic.HashSet<int>();
+			foreach (int o in scores) if (higherIsBetter ? o > scores[i] : o < scores[i]) better.Add(o);
+			places[i] = (byte)(1 + better.Count);
+		}
+		return places;
+	}
+}
