@@ -158,7 +158,7 @@ public class Session
 					break;
 				}
 			case "shake":
-				for (int i = 0; i < 10; i++) { r.accel = new Vector3(0, i % 2 == 0 ? 3f : -3f, 0); Frame(); }
+				for (int i = 0; i < 10; i++) { r.accel = new Vector3(0, i % 2 == 0 ? 3.5f : -3.5f, 0); Frame(); }
 				r.accel = Vector3.zero;
 				break;
 			case "accel": r.accel = new Vector3(F(w[2]), F(w[3]), F(w[4])); Frame(); break;

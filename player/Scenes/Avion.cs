@@ -32,8 +32,9 @@ namespace Scenes
 			GameObject attach = Kit.Go("AttachPointCilindroMundial02", Kit.Go("World").transform);
 			attach.transform.localRotation = Quaternion.Euler(0, 0, -90);
 			GameObject cylinder = Kit.Go("CilindroMundial03", attach.transform);
+			cylinder.transform.localRotation = Quaternion.identity;
 			for (int k = 1; k <= 12; k++)
-				Kit.Go(k.ToString("00"), cylinder.transform).transform.localRotation = Quaternion.Euler(0, 16 - 30 * (k - 1), 0);
+				Kit.Go(k.ToString("00"), cylinder.transform).transform.localRotation = Quaternion.Euler(0, 6 - 30 * (k - 1), 0);
 			BlockConstructor constructor = Kit.Add<BlockConstructor>(cylinder);
 			RotateWorld rotator = Kit.Add<RotateWorld>(cylinder);
 			rotator.speed = 15;
@@ -57,13 +58,13 @@ namespace Scenes
 				p.transform.position = new Vector3(-3f + 2f * i, 23.5f, 0);
 				p.transform.rotation = Quaternion.Euler(90, 0, 0);
 				p.rigidbody.isKinematic = true;
-				((BoxCollider)p.collider).size = new Vector3(0.6f, 0.6f, 0.2f);
+				((BoxCollider)p.collider).size = new Vector3(0.6f, 0.6f, 0.1f);
 				p.collider.isTrigger = true;
 				GameObject model = Kit.Go("PaperPlane", p.transform);
 				Kit.Anim(model, "Fly", 1f, "Crash", 1f);
 				Kit.Go("PaperPlaneMesh", model.transform, typeof(SkinnedMeshRenderer));
 				GameObject sensor = Kit.Go("ProximitySensor", p.transform, typeof(BoxCollider));
-				((BoxCollider)sensor.collider).size = new Vector3(1f, 2f, 1.2f);
+				((BoxCollider)sensor.collider).size = new Vector3(1f, 1.2f, 2f);
 				sensor.collider.isTrigger = true;
 				Kit.Add<AvionProximitySensor>(sensor);
 				AvionPlayer plane = Kit.Add<AvionPlayer>(p);
@@ -75,7 +76,7 @@ namespace Scenes
 			}
 		}
 
-		// A block of the world; with slots, a fence from 21.5 to 25.5 over the planes' width, open at those two slots.
+		// A block of the world; with slots, a fence from 21.5 to 25.5 over the planes' width, open 0.3 around those two slots.
 		static ResetBlock Block(string name, int[] slots, AvionGameState state, BlockConstructor constructor)
 		{
 			GameObject block = Kit.Go(name);
@@ -83,15 +84,15 @@ namespace Scenes
 			if (slots != null)
 			{
 				float bottom = 21.5f;
-				foreach (float gap in new float[] { 22.5f + 0.5f * slots[0], 22.5f + 0.5f * slots[1], 25.75f })
+				foreach (float gap in new float[] { 22.5f + 0.5f * slots[0], 22.5f + 0.5f * slots[1], 25.8f })
 				{
-					if (gap - 0.25f > bottom)
+					if (gap - 0.3f > bottom)
 					{
 						GameObject piece = Kit.Go("Fence", block.transform, typeof(BoxCollider));
-						piece.transform.localPosition = new Vector3(0, 0, (bottom + gap - 0.25f) / 2);
-						((BoxCollider)piece.collider).size = new Vector3(0.4f, 8f, gap - 0.25f - bottom);
+						piece.transform.localPosition = new Vector3(0, 0, (bottom + gap - 0.3f) / 2);
+						((BoxCollider)piece.collider).size = new Vector3(0.4f, 8f, gap - 0.3f - bottom);
 					}
-					bottom = gap + 0.25f;
+					bottom = gap + 0.3f;
 				}
 				Kit.Add<AvionObstacles>(block).obstaclesUbication = slots;
 			}

@@ -70,7 +70,7 @@ namespace Scenes
 				Kit.Go("Point" + i, pathCam.transform).transform.position = new Vector3(0, 12, -20 + i * 3.5f);
 			GameObject rig = Kit.Go("CameraRig", typeof(CharacterController), typeof(BarrilanchaCameraMove));
 			rig.transform.position = new Vector3(0, 12, -20);
-			Transform cam = Camera.main.transform;
+			Transform cam = GameObject.Find("Main Camera").transform;
 			cam.parent = rig.transform;
 			cam.localPosition = Vector3.zero;
 			((BarrilanchaLookAtBarrel)Kit.Add<BarrilanchaLookAtBarrel>(cam.gameObject)).targets = targets;

@@ -10,7 +10,7 @@ namespace Scenes
 		{
 			Frame.Build();
 
-			CanonrusoCamera camera = Kit.Add<CanonrusoCamera>(Camera.main.gameObject);
+			CanonrusoCamera camera = Kit.Add<CanonrusoCamera>(GameObject.Find("Main Camera"));
 			string[] names = { "Init", "Startup 1", "Startup 2", "Fuses", "Fuses2", "Canon", "Final", "GoRamon" };
 			Vector3[] places = { new Vector3(0, 6, -16), new Vector3(0, 3, -10), new Vector3(2, 2, -8), new Vector3(0, 1, -6),
 				new Vector3(0, 1, -4), new Vector3(0, 3, 4), new Vector3(0, 4, 2), new Vector3(0, 6, 10) };

@@ -22,7 +22,7 @@ namespace Scenes
 			for (int i = 0; i < 2; i++)
 			{
 				gameState.myPathCam[i] = Kit.Go("PathCam" + (i + 1)).transform;
-				gameState.myPathCam[i].position = new Vector3(0, 20 - 6 * i, 20 - 6 * i);
+				gameState.myPathCam[i].position = new Vector3(0, 20 - 6 * i, -22 + 6 * i);
 			}
 			string[] characters = { "Chavo", "Quico", "Nono", "Popis" };
 			for (int c = 0; c < 4; c++)
@@ -50,10 +50,8 @@ namespace Scenes
 				player.tag = "Player";
 				player.transform.position = new Vector3(i < 2 ? -8.75f : 8.75f, 1, i % 2 == 0 ? -8.75f : 8.75f);
 				MoveController move = (MoveController)player.GetComponent(typeof(MoveController));
-				move.idleSequence = "Idle";
-				move.runSequence = "Run";
-				move.runTopSpeed = 5f;
-				move.turnTopSpeed = 10f;
+				Moves(move, "Idle", 5f);
+				move.enableMoveController = true;
 				move.enabled = false;
 				((CazaTesorosPlayer)player.GetComponent(typeof(CazaTesorosPlayer))).enabled = false;
 				GameObject trigger = Kit.Go("DigTrigger", player.transform, typeof(Rigidbody), typeof(SphereCollider), typeof(CazaTesorosColliderManager));
@@ -74,14 +72,14 @@ namespace Scenes
 					hole.collider.isTrigger = true;
 				}
 			Kit.Go("CazaTesorosHoleManager", typeof(CazaTesorosHoleManager));
+			GameObject ground = Kit.Go("Ground", typeof(BoxCollider));
+			ground.transform.position = new Vector3(0, -0.5f, 0);
+			((BoxCollider)ground.collider).size = new Vector3(40, 1, 40);
 
 			GameObject rufino = Kit.Go("Rufino", typeof(CharacterController), typeof(MoveController), typeof(CazaTesorosGameMaster));
 			rufino.transform.position = new Vector3(0, 1, -12);
 			MoveController rufinoMove = (MoveController)rufino.GetComponent(typeof(MoveController));
-			rufinoMove.idleSequence = "Idle1";
-			rufinoMove.runSequence = "Run";
-			rufinoMove.runTopSpeed = 3f;
-			rufinoMove.turnTopSpeed = 10f;
+			Moves(rufinoMove, "Idle1", 3f);
 			Kit.Anim(Kit.Go("RufinoModel", rufino.transform), "Idle1", 1f, "Idle2", 1.5f, "IdleRisa", 1.2f, "Run", 0.6f);
 			CazaTesorosGameMaster master = (CazaTesorosGameMaster)rufino.GetComponent(typeof(CazaTesorosGameMaster));
 			for (int i = 0; i < 2; i++)
@@ -89,6 +87,16 @@ namespace Scenes
 				master.points[i] = Kit.Go("RufinoPoint" + (i + 1)).transform;
 				master.points[i].position = new Vector3(i == 0 ? -10 : 10, 1, -12);
 			}
+		}
+
+		// Runs along targetDirection, playing "Run"; no special sequence.
+		static void Moves(MoveController move, string idle, float speed)
+		{
+			move.targetMode = TargetMode.TargetDirection;
+			move.idleSequence = idle;
+			move.runSequence = "Run";
+			move.otherSequence = move.animationStopName = "";
+			move.runTopSpeed = speed;
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Scenes
 		public static void Build()
 		{
 			HudManager hud = Frame.Build(CommonHUDType.FourCorners, CommonClockType.ClockDown, 60f, 10f);
-			Camera.main.transform.position = new Vector3(0, 1.2f, -10);
+			GameObject.Find("Main Camera").transform.position = new Vector3(0, 1.2f, -10);
 			Kit.Add<AudioSource>(hud.gameObject);
 			TimerManager timer = Kit.Add<TimerManager>(hud.gameObject);
 			timer.Limit = 60f;

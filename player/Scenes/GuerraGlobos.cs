@@ -9,8 +9,8 @@ namespace Scenes
 		public static void Build()
 		{
 			HudManager hud = Frame.Build();
-			Camera.main.transform.position = new Vector3(0f, 30f, -20f);
-			Kit.Add<GGlobosCameraController>(Camera.main.gameObject).enabled = false;
+			GameObject.Find("Main Camera").transform.position = new Vector3(0f, 30f, -20f);
+			Kit.Add<GGlobosCameraController>(GameObject.Find("Main Camera")).enabled = false;
 			AudioManager audioManager = (AudioManager)Object.FindObjectOfType(typeof(AudioManager));
 
 			GGlobosAudioClips clips = Kit.Add<GGlobosAudioClips>(Kit.Go("AudioClips"));
@@ -26,7 +26,7 @@ namespace Scenes
 
 			GGlobosGameState state = Kit.Add<GGlobosGameState>(Kit.Go("GameState"));
 			state.hudManagerCtrl = hud;
-			state.timeManager = (TimerManager)Object.FindObjectOfType(typeof(TimerManager));
+			state.timeManager = (TimerManager)GameObject.Find("TimerManager").GetComponent(typeof(TimerManager));
 			state.audioManager = audioManager;
 			state.audioClips = clips;
 			state.gameMusic = new AudioClip[] { Kit.Clip("mus_guerra_globos", 30f) };
@@ -70,6 +70,7 @@ namespace Scenes
 			// the balloon that a player carries and throws
 			GameObject ballon = Kit.Prefab("Ballon", typeof(MeshRenderer), typeof(SphereCollider), typeof(Rigidbody), typeof(GGlobosFireBallon));
 			((SphereCollider)ballon.collider).radius = 0.3f;
+			ballon.collider.isTrigger = true;
 			ballon.rigidbody.useGravity = false;
 			((GGlobosFireBallon)ballon.GetComponent(typeof(GGlobosFireBallon))).enabled = false;
 
@@ -79,7 +80,6 @@ namespace Scenes
 			for (int i = 0; i < 4; i++)
 			{
 				GameObject p = Kit.Go("Player" + (i + 1), typeof(CharacterController), typeof(MoveController), typeof(GGlobosCarrier));
-				p.transform.position = corners[i] * 0.5f;
 				((CharacterController)p.collider).center = new Vector3(0f, 1f, 0f);
 				MoveController mc = (MoveController)p.GetComponent(typeof(MoveController));
 				mc.enableMoveController = true;
@@ -101,6 +101,7 @@ namespace Scenes
 				GameObject carried = Kit.Go("CarriedBallon", holder.transform, typeof(MeshRenderer));
 				carried.renderer.enabled = false;
 				((GGlobosCarrier)p.GetComponent(typeof(GGlobosCarrier))).ballonRenders = new Renderer[] { carried.renderer };
+				p.transform.position = corners[i] * 0.5f;
 				state.players[i] = p;
 			}
 			state.obstacles = state.players;

@@ -11,7 +11,7 @@ namespace Scenes
 			HudManager hud = Frame.Build();
 			CommonHUD common = (CommonHUD)Object.FindObjectOfType(typeof(CommonHUD));
 			AudioManager audio = (AudioManager)Object.FindObjectOfType(typeof(AudioManager));
-			Camera cam = Camera.main;
+			Camera cam = GameObject.Find("Main Camera").camera;
 			cam.transform.position = new Vector3(0, 60, -70);
 			SillasCameraController camera = Kit.Add<SillasCameraController>(cam.gameObject);
 			camera.speed = 5f; camera.maxMovement = 10f; camera.maxAngle = 20f;

@@ -11,7 +11,7 @@ namespace Scenes
 			HudManager hud = Frame.Build();
 			CommonHUD common = (CommonHUD)Object.FindObjectOfType(typeof(CommonHUD));
 			Host.Prefab(common.gameObject);
-			Camera cam = Camera.main;
+			Camera cam = GameObject.Find("Main Camera").camera;
 			cam.transform.position = new Vector3(0, 3, -12);
 			Kit.Go("CameraPathStart", cam.transform).transform.position = cam.transform.position;
 			Kit.Go("Target", cam.transform).transform.position = new Vector3(0, 3, 0);

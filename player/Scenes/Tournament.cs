@@ -14,7 +14,10 @@ namespace Scenes
 
 		public static void Build()
 		{
-			Camera cam = Kit.MainCamera();
+			Frame.Build();
+			Camera cam = Camera.main;
+			CommonHUD common = (CommonHUD)GameObject.Find("CommonHUD").GetComponent(typeof(CommonHUD));
+			common.GUIAnimation = Kit.Add<MakeAnim>(Kit.Anim(Kit.Go("HUDAnimation"), "Intro", 0.3f, "Outro", 0.3f).gameObject);
 			cam.transform.position = new Vector3(0f, 9f, -14f);
 			GameObject manager = Kit.Go("TournamentGameManager");
 			TournamentAudioContainer audio = Kit.Add<TournamentAudioContainer>(manager);
@@ -23,7 +26,6 @@ namespace Scenes
 			audio.ready = new AudioClip[4]; audio.lose = new AudioClip[4]; audio.win = new AudioClip[4];
 			TournamentGameManager game = Kit.Add<TournamentGameManager>(manager);
 			Kit.Add<TournamentLoadSoundBundles>(manager);
-			Kit.Add<FaceChanger>(manager);
 			game.nextThrowCheat = -1;
 
 			// The squares: gameSquares[n] is "Tablero_Point" n+1; each square has a place for each player
@@ -129,47 +131,6 @@ namespace Scenes
 					hud.medalCount[p * 3 + k] = Kit.GuiText("MedalCount" + p + k, 0.05f + p * 0.25f + k * 0.05f, 0.75f);
 					hud.medalCount[p * 3 + k].enabled = false;
 				}
-			}
-			HudFrame();
-		}
-
-		// The minigame frame's "HUDManager" and "CommonHUD", as the board uses them (until the shared frame has them)
-		static void HudFrame()
-		{
-			HudManager hm = Kit.Add<HudManager>(Kit.Go("HUDManager"));
-			hm.titleLabel = Kit.GuiTex("Pause", null, 0.5f, 0.8f, new Rect(-128f, -32f, 256f, 64f));
-			hm.questionLabel = Kit.GuiTex("Question", null, 0.5f, 0.6f, new Rect(-128f, -32f, 256f, 64f));
-			hm.messageButton = Kit.GuiTex("Message", null, 0.5f, 0.5f, new Rect(-128f, -64f, 256f, 128f), Kit.Go("MessageRoot").transform);
-			Kit.Anim(hm.messageButton.transform.parent.gameObject, "Intro", 0.5f, "Outro", 0.5f);
-			CommonButtonBehavior[] buttons = new CommonButtonBehavior[5];
-			Transform pause = Kit.Go("PauseButtons").transform;
-			Kit.Anim(pause.gameObject, "Idle", 1f, "Over", 0.3f, "Click", 0.3f);
-			for (int i = 0; i < 5; i++)
-			{
-				GUITexture g = Kit.GuiTex(new[] { "Retry", "Exit", "Resume", "Yes", "No" }[i], null, 0.5f, 0.5f - i * 0.1f, new Rect(-64f, -16f, 128f, 32f), pause);
-				buttons[i] = Kit.Add<CommonButtonBehavior>(g.gameObject);
-			}
-			hm.retryButton = buttons[0]; hm.exitButton = buttons[1]; hm.resumeButton = buttons[2];
-			hm.affirmativeButton = buttons[3]; hm.negativeButton = buttons[4];
-
-			CommonHUD ch = Kit.Add<CommonHUD>(Kit.Go("CommonHUD"));
-			GameObject anim = Kit.Go("HUDAnimation");
-			Kit.Anim(anim, "Intro", 0.3f, "Outro", 0.3f);
-			ch.GUIAnimation = Kit.Add<MakeAnim>(anim);
-			ch.clockElements = Kit.Texs("Clock0", "Clock1", "Clock2", "Clock3", "Clock4", "Clock5", "Clock6", "Clock7", "Clock8");
-			for (int i = 0; i < 4; i++)
-			{
-				ch.GUIBG[i] = Kit.GuiTex("P" + i + "BG", null, 0f, 0f, new Rect());
-				ch.GUIFace[i] = Kit.GuiTex("P" + i + "Face", null, 0f, 0f, new Rect());
-				ch.GUIExtraFace[i] = Kit.GuiTex("P" + i + "ExtraFace", null, 0f, 0f, new Rect());
-				ch.GUIStatus[i] = Kit.GuiTex("P" + i + "Status", null, 0f, 0f, new Rect());
-				ch.GUIScore[i] = Kit.GuiText("P" + i + "Score", 0f, 0f);
-				ch.glowRoot[i] = Kit.Go("P" + i + "Glow").transform;
-				ch.glowGuiTexturesPos[i] = Kit.GuiTex("P" + i + "GlowPos", null, 0f, 0f, new Rect(), ch.glowRoot[i]);
-				ch.glowGuiTexturesNeg[i] = Kit.GuiTex("P" + i + "GlowNeg", null, 0f, 0f, new Rect(), ch.glowRoot[i]);
-				Kit.Anim(Kit.Go("P" + i + "GlowAnim"), "InOut", 0.5f);
-				ch.BG[i] = Kit.Tex("BG" + i); ch.face[i] = Kit.Tex("Face" + Names[i]); ch.extraFace[i] = Kit.Tex("ExtraFace" + i);
-				ch.npcStatus[i] = Kit.Tex("COM"); ch.humanStatusSpanish[i] = Kit.Tex("Jugador" + (i + 1)); ch.humanStatusEnglish[i] = Kit.Tex("Player" + (i + 1));
 			}
 		}
 	}

@@ -9,7 +9,7 @@ namespace Scenes
 		{
 			HudManager hud = Frame.Build();
 			CommonHUD common = (CommonHUD)Object.FindObjectOfType(typeof(CommonHUD));
-			Camera cam = Camera.main;
+			Camera cam = GameObject.Find("Main Camera").camera;
 			cam.transform.position = new Vector3(-76f, 3f, 8f);
 			VacasCamera cowCamera = Kit.Add<VacasCamera>(cam.gameObject);
 			cowCamera.enabled = false;

@@ -29,6 +29,8 @@ public class LaTraesHumanInput : MonoBehaviour
   
   void FixedUpdate()
   {
+    LaTraesPlayer player = gameObject.GetComponent(typeof(LaTraesPlayer)) as LaTraesPlayer;
+    movementDirection = player.state == LTPlayerStates.Moving ? player.movementDirection : Vector3.zero;
     if(movementDirection.magnitude > movementTreshold && !gameOver)
       moveController.currentMovementType = MovementType.Running;
     else

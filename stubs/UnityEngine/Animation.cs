@@ -1,5 +1,5 @@
 // Stand-in for the Unity 3 engine: legacy Animation plays named clips whose lengths the scene set-up gives (nothing
-// moves); a clip that does not loop stops when it ends. AudioSource plays for its clip's length (no sound).
+// moves, but for a clip's localPosition curves set by SetCurve); a clip that does not loop stops when it ends. AudioSource plays for its clip's length (no sound).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,7 +17,23 @@ namespace UnityEngine
 		public AnimationClip() { }
 		public AnimationClip(string name, float length) { this.name = name; m_Length = length; }
 		public float length { get { return m_Length; } }
-		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) { }
+		readonly List<KeyValuePair<string, KeyValuePair<string, AnimationCurve>>> m_Curves = new List<KeyValuePair<string, KeyValuePair<string, AnimationCurve>>>();
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+		{
+			if (type == typeof(Transform) && propertyName.StartsWith("localPosition."))
+				m_Curves.Add(new KeyValuePair<string, KeyValuePair<string, AnimationCurve>>(relativePath, new KeyValuePair<string, AnimationCurve>(propertyName, curve)));
+		}
+		internal void Sample(Transform root, float time)
+		{
+			foreach (var c in m_Curves)
+			{
+				Transform t = c.Key.Length > 0 ? root.Find(c.Key) : root;
+				if (t == null) continue;
+				Vector3 p = t.localPosition;
+				p["xyz".IndexOf(c.Value.Key[c.Value.Key.Length - 1])] = c.Value.Value.Evaluate(time);
+				t.localPosition = p;
+			}
+		}
 	}
 
 	public struct Keyframe
@@ -30,6 +46,20 @@ namespace UnityEngine
 		public Keyframe[] keys;
 		public WrapMode postWrapMode;
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+		// Hermite between the keys, as Unity evaluates a curve
+		public float Evaluate(float time)
+		{
+			if (keys == null || keys.Length == 0) return 0;
+			if (time <= keys[0].time) return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+			{
+				if (time > keys[i].time) continue;
+				Keyframe a = keys[i - 1], b = keys[i];
+				float dt = b.time - a.time, t = dt > 0 ? (time - a.time) / dt : 1, t2 = t * t, t3 = t2 * t;
+				return (2 * t3 - 3 * t2 + 1) * a.value + (t3 - 2 * t2 + t) * dt * a.outTangent + (-2 * t3 + 3 * t2) * b.value + (t3 - t2) * dt * b.inTangent;
+			}
+			return keys[keys.Length - 1].value;
+		}
 	}
 
 	public class AnimationState
@@ -111,6 +141,7 @@ namespace UnityEngine
 				if (!s.enabled) continue;
 				s.time += Time.deltaTime * s.speed;
 				WrapMode w = s.wrapMode == WrapMode.Default ? m_WrapMode : s.wrapMode;
+				if (s.clip != null) s.clip.Sample(transform, w == WrapMode.Loop && s.length > 0 ? s.time % s.length : Mathf.Clamp(s.time, 0, s.length));
 				if (w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever) continue;
 				if ((s.speed >= 0 && s.time >= s.length) || (s.speed < 0 && s.time <= 0)) { s.enabled = false; s.time = 0; }
 			}

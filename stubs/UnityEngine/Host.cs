@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq.Expressions;
 using System.Reflection;
 
 namespace UnityEngine
@@ -10,6 +11,7 @@ namespace UnityEngine
 	public static class Host
 	{
 		// scene set-ups by level name, in build order (the order gives the level index)
+		static List<KeyValuePair<FieldInfo, object>> s_Statics;
 		static readonly List<string> s_SceneOrder = new List<string>();
 		static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
 		public static Action<string> SceneLoaded;
@@ -25,7 +27,8 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<float, KeyValuePair<MonoBehaviour, string>>> s_Invokes = new List<KeyValuePair<float, KeyValuePair<MonoBehaviour, string>>>();
 		static readonly List<Object> s_DestroyQueue = new List<Object>();
 		static readonly List<KeyValuePair<float, Object>> s_TimedDestroy = new List<KeyValuePair<float, Object>>();
-		static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_Methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
+		static readonly Dictionary<MethodInfo, Func<object, object, object>> s_Invokers = new Dictionary<MethodInfo, Func<object, object, object>>();
 		static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 		static readonly List<WeakReference<Object>> s_All = new List<WeakReference<Object>>();
 		static bool s_Loading;
@@ -72,6 +75,7 @@ namespace UnityEngine
 			GameObject go = c.m_GameObject;
 			if (c is MonoBehaviour) s_Behaviours.Add((MonoBehaviour)c);
 			if (go.m_IsAsset) return;
+			c.EngineAdded();
 			if (s_Loading) s_Pending.Add(c);
 			else if (go.m_Active) Wake(c);
 		}
@@ -127,16 +131,17 @@ namespace UnityEngine
 		// ---- messages ----
 		internal static MethodInfo FindMethod(Type type, string name)
 		{
-			string key = type.FullName + ":" + name;
+			Dictionary<string, MethodInfo> byName;
+			if (!s_Methods.TryGetValue(type, out byName)) s_Methods[type] = byName = new Dictionary<string, MethodInfo>();
 			MethodInfo found;
-			if (s_Methods.TryGetValue(key, out found)) return found;
+			if (byName.TryGetValue(name, out found)) return found;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition) { found = m; break; }
 				if (found != null) break;
 			}
-			s_Methods[key] = found;
+			byName[name] = found;
 			return found;
 		}
 		internal static bool Call(MonoBehaviour b, string name, object arg)
@@ -146,15 +151,35 @@ namespace UnityEngine
 			Invoke(b, m, arg);
 			return true;
 		}
+		// a compiled call per method: (target, argument) => result
+		static Func<object, object, object> Invoker(MethodInfo m)
+		{
+			Func<object, object, object> f;
+			if (s_Invokers.TryGetValue(m, out f)) return f;
+			ParameterExpression target = Expression.Parameter(typeof(object)), arg = Expression.Parameter(typeof(object));
+			ParameterInfo[] ps = m.GetParameters();
+			Expression[] args = new Expression[ps.Length];
+			if (ps.Length == 1)
+			{
+				Type pt = ps[0].ParameterType;
+				args[0] = pt.IsValueType
+					? (Expression)Expression.Condition(Expression.Equal(arg, Expression.Constant(null)), Expression.Default(pt), Expression.Convert(arg, pt))
+					: Expression.Convert(arg, pt);
+			}
+			Expression call = Expression.Call(Expression.Convert(target, m.DeclaringType), m, args);
+			Expression body = m.ReturnType == typeof(void) ? (Expression)Expression.Block(call, Expression.Constant(null)) : Expression.Convert(call, typeof(object));
+			f = Expression.Lambda<Func<object, object, object>>(body, target, arg).Compile();
+			s_Invokers[m] = f;
+			return f;
+		}
 		static void Invoke(MonoBehaviour b, MethodInfo m, object arg)
 		{
 			try
 			{
-				object r = m.Invoke(b, m.GetParameters().Length == 0 ? null : new object[] { arg });
+				object r = Invoker(m)(b, arg);
 				if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r, null);
 			}
-			catch (TargetInvocationException e) { Report(e.InnerException ?? e); }
-			catch (ArgumentException e) { Report(e); }
+			catch (Exception e) { Report(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e); }
 		}
 		internal static void Report(Exception e)
 		{
@@ -512,14 +537,21 @@ namespace UnityEngine
 			s_Hover = s_Pressed = null;
 			s_LoadRequest = null; s_RestartRequested = false; Quit = false;
 			Errors.Clear();
-			if (GameAssembly != null)
+			// the static fields' first values are kept at the first shutdown (reading them runs the type initializers, which
+			// the runtime does not run twice) and put back at each one
+			if (GameAssembly != null && s_Statics == null)
+			{
+				s_Statics = new List<KeyValuePair<FieldInfo, object>>();
 				foreach (Type t in SafeTypes(GameAssembly))
 				{
 					if (t.ContainsGenericParameters) continue;
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-					if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+						if (!f.IsLiteral && !f.IsInitOnly) s_Statics.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
 				}
+			}
+			if (s_Statics != null)
+				foreach (KeyValuePair<FieldInfo, object> s in s_Statics)
+					s.Key.SetValue(null, s.Value is Array ? ((Array)s.Value).Clone() : s.Value);
 			Time.Reset(Seed);
 			AudioListener.pause = false;
 			WiiOS.Reset();

@@ -217,7 +217,8 @@ namespace UnityEngine
 	{
 		internal GameObject m_GameObject;
 		internal bool m_Awoken, m_Started;
-		// the engine's own work for its components: on Awake, each frame after Update, on Destroy, after Instantiate
+		// the engine's own work for its components: when added, on Awake, each frame after Update, on Destroy, after Instantiate
+		internal virtual void EngineAdded() { }
 		internal virtual void EngineAwake() { }
 		internal virtual void EngineUpdate() { }
 		internal virtual void OnDestroyInternal() { }

@@ -16,6 +16,8 @@ namespace UnityEngine
 		{
 			get { for (Transform t = transform; t != null; t = t.parent) { Rigidbody r = t.GetComponent<Rigidbody>(); if (r != null) return r; } return null; }
 		}
+		internal override void EngineAdded() { Physics.s_All.Add(this); }
+		internal override void OnDestroyInternal() { Physics.s_All.Remove(this); }
 		internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
 		internal virtual Vector3 LocalExtents { get { return new Vector3(0.5f, 0.5f, 0.5f); } }
 		// world bounds: the local box turned by the rotation and scaled
@@ -164,10 +166,11 @@ namespace UnityEngine
 		public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }
 		public static void IgnoreCollision(Collider a, Collider b, bool ignore) { if (ignore) s_Ignored.Add(Key(a, b)); else s_Ignored.Remove(Key(a, b)); }
 
+		internal static readonly List<Collider> s_All = new List<Collider>();
 		internal static List<Collider> Colliders()
 		{
 			List<Collider> l = new List<Collider>();
-			foreach (Object o in Host.Find(typeof(Collider), false)) { Collider c = (Collider)o; if (c.enabled) l.Add(c); }
+			foreach (Collider c in s_All) if (c.enabled && c.gameObject.active && !c.gameObject.m_IsAsset && !c.m_Destroyed) l.Add(c);
 			return l;
 		}
 		// the shortest move of a out of b, if they overlap
@@ -192,16 +195,21 @@ namespace UnityEngine
 			float dt = Time.fixedDeltaTime;
 			foreach (Object o in Host.Find(typeof(Rigidbody), false)) ((Rigidbody)o).Integrate(dt);
 			List<Collider> all = Colliders();
+			int n = all.Count;
+			Vector3[] mins = new Vector3[n], maxs = new Vector3[n];
+			Rigidbody[] bodies = new Rigidbody[n];
+			for (int i = 0; i < n; i++) { all[i].Bounds(out mins[i], out maxs[i]); bodies[i] = all[i].attachedRigidbody; }
 			HashSet<long> now = new HashSet<long>();
 			List<KeyValuePair<Collider, Collider>> entered = new List<KeyValuePair<Collider, Collider>>();
-			for (int i = 0; i < all.Count; i++)
-				for (int j = i + 1; j < all.Count; j++)
+			for (int i = 0; i < n; i++)
+				for (int j = i + 1; j < n; j++)
 				{
 					Collider a = all[i], b = all[j];
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-					if ((ra == null && rb == null && !(a is CharacterController) && !(b is CharacterController)) || (ra != null && ra == rb) || Ignored(a, b)) continue;
+					Rigidbody ra = bodies[i], rb = bodies[j];
+					if ((ra == null && rb == null && !(a is CharacterController) && !(b is CharacterController)) || (ra != null && ra == rb)) continue;
+					if (maxs[i].x <= mins[j].x || maxs[j].x <= mins[i].x || maxs[i].y <= mins[j].y || maxs[j].y <= mins[i].y || maxs[i].z <= mins[j].z || maxs[j].z <= mins[i].z) continue;
 					Vector3 push;
-					if (!Overlap(a, b, out push)) continue;
+					if (Ignored(a, b) || !Overlap(a, b, out push)) continue;
 					long k = Key(a, b);
 					now.Add(k);
 					s_Pairs[k] = new KeyValuePair<Collider, Collider>(a, b);
@@ -277,7 +285,8 @@ namespace UnityEngine
 					if (b < t1) t1 = b;
 					if (t0 > t1) miss = true;
 				}
-				if (miss || t0 > best) continue;
+				// as Unity, a collider that holds the origin is not hit
+				if (miss || t0 > best || axis < 0) continue;
 				best = t0; found = true;
 				hit.collider = c; hit.distance = t0; hit.point = origin + d * t0;
 				Vector3 n = Vector3.zero;
@@ -319,25 +328,24 @@ namespace UnityEngine
 				Emit(n);
 			}
 			ParticleAnimator anim = GetComponent<ParticleAnimator>();
-			List<Collider> colliders = m_Pos.Count > 0 ? Physics.Colliders() : null;
+			List<Collider> colliders = m_Pos.Count > 0 ? Physics.Colliders() : new List<Collider>();
+			Vector3[] mins = new Vector3[colliders.Count], maxs = new Vector3[colliders.Count];
+			for (int c = 0; c < colliders.Count; c++) colliders[c].Bounds(out mins[c], out maxs[c]);
 			for (int i = m_Pos.Count - 1; i >= 0; i--)
 			{
 				if (anim != null) m_Vel[i] += anim.force * dt + Vector3.Scale(Random.insideUnitSphere, anim.rndForce) * dt;
 				m_Pos[i] += m_Vel[i] * dt;
 				m_Energy[i] -= dt;
 				bool dead = m_Energy[i] <= 0;
-				if (!dead)
-					foreach (Collider c in colliders)
-					{
-						if (c.gameObject == gameObject) continue;
-						Vector3 min, max;
-						c.Bounds(out min, out max);
-						Vector3 p = m_Pos[i];
-						if (p.x < min.x || p.y < min.y || p.z < min.z || p.x > max.x || p.y > max.y || p.z > max.z) continue;
-						Host.Send(c.gameObject, "OnParticleCollision", gameObject);
-						dead = true;
-						break;
-					}
+				Vector3 p = m_Pos[i];
+				for (int c = 0; c < colliders.Count && !dead; c++)
+				{
+					if (colliders[c].gameObject == gameObject) continue;
+					Vector3 min = mins[c], max = maxs[c];
+					if (p.x < min.x || p.y < min.y || p.z < min.z || p.x > max.x || p.y > max.y || p.z > max.z) continue;
+					Host.Send(colliders[c].gameObject, "OnParticleCollision", gameObject);
+					dead = true;
+				}
 				if (dead) { m_Pos.RemoveAt(i); m_Vel.RemoveAt(i); m_Energy.RemoveAt(i); }
 			}
 			if (anim != null && anim.autodestruct && !emit && m_Pos.Count == 0 && anim.m_HadParticles) Object.Destroy(gameObject);

@@ -78,15 +78,15 @@ namespace UnityEngine
 		public float nearClipPlane = 0.3f;
 
 		// The first enabled camera tagged MainCamera.
+		static readonly List<Camera> s_Cameras = new List<Camera>();
+		internal override void EngineAdded() { s_Cameras.Add(this); }
+		internal override void OnDestroyInternal() { s_Cameras.Remove(this); }
 		public static Camera main
 		{
 			get
 			{
-				foreach (Object o in Object.FindObjectsOfType(typeof(Camera)))
-				{
-					Camera c = (Camera)o;
-					if (c.enabled && c.CompareTag("MainCamera")) return c;
-				}
+				foreach (Camera c in s_Cameras)
+					if (c.enabled && c.gameObject.active && !c.gameObject.m_IsAsset && c.CompareTag("MainCamera")) return c;
 				return null;
 			}
 		}

@@ -18,7 +18,7 @@ public class DardosTests
 		s.Step("accel 0 0 0 -2");
 		s.Step("release 0 A");
 		s.Step("accel 0 0 0 0");
-		s.Wait(0.5f);
+		s.Wait(1f);
 	}
 
 	[Fact]
@@ -33,7 +33,7 @@ public class DardosTests
 		Assert.Equal("Ranking", Application.loadedLevelName);
 		Assert.True(game.playersScores[1] + game.playersScores[2] + game.playersScores[3] > 0);
 		Menu menu = Play.Find<Menu>();
-		Assert.Equal(FreePlay.Places(game.playersScores, true), menu.GetPlayersPosition());
+		Assert.Equal(FreePlay.Places(game.playersScores, true, true), menu.GetPlayersPosition());
 		Assert.Equal(System.Array.ConvertAll(game.playersScores, p => p.ToString()), menu.GetLastResult());
 	}
 

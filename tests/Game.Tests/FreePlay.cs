@@ -14,14 +14,17 @@ public static class FreePlay
 		return s;
 	}
 
-	// Dense places by score, as the games rank them: 1 + the number of different better scores.
-	public static byte[] Places(int[] scores, bool higherIsBetter)
+	// Dense places by score, as most games rank them: 1 + the number of different better scores.
+	public static byte[] Places(int[] scores, bool higherIsBetter) { return Places(scores, higherIsBetter, true); }
+
+	// Places by score, equal scores sharing one: 1 + the better players (dense: 1 + the different better scores).
+	public static byte[] Places(int[] scores, bool higherIsBetter, bool dense)
 	{
 		byte[] places = new byte[scores.Length];
 		for (int i = 0; i < scores.Length; i++)
 		{
-			System.Collections.Generic.HashSet<int> better = new System.Collections.Generic.HashSet<int>();
-			foreach (int o in scores) if (higherIsBetter ? o > scores[i] : o < scores[i]) better.Add(o);
+			System.Collections.Generic.List<int> better = new System.Collections.Generic.List<int>();
+			foreach (int o in scores) if ((higherIsBetter ? o > scores[i] : o < scores[i]) && !(dense && better.Contains(o))) better.Add(o);
 			places[i] = (byte)(1 + better.Count);
 		}
 		return places;

@@ -29,7 +29,7 @@ public class GGlobosTests
 
 		Menu menu = Play.Find<Menu>();
 		Assert.Equal(System.Array.ConvertAll(state.points, x => x.ToString()), menu.GetLastResult());
-		Assert.Equal(FreePlay.Places(state.points, true), menu.GetPlayersPosition());
+		Assert.Equal(FreePlay.Places(state.points, true, true), menu.GetPlayersPosition());
 		Assert.True(state.points[1] + state.points[2] + state.points[3] > 0);
 	}
 

@@ -14,7 +14,7 @@ public class SillasTests
 
 		s.Step("until-scene Ranking 120");
 		Menu menu = Play.Find<Menu>();
-		Assert.Equal(FreePlay.Places(state.scores, true), menu.GetPlayersPosition());
+		Assert.Equal(FreePlay.Places(state.scores, true, true), menu.GetPlayersPosition());
 		Assert.Equal(System.Array.ConvertAll(state.scores, x => x.ToString()), menu.GetLastResult());
 	}
 

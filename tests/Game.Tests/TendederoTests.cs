@@ -19,11 +19,11 @@ public class TendederoTests
 		Assert.NotNull(human.GetComponent(typeof(TendederoHumanPlayer)));
 		Assert.True(human.score > 0);
 
+		TendederoPlayer[] seats = { human, Seat(2), Seat(3), Seat(4) };
 		s.Step("until-scene Ranking 60");
-		int[] scores = new int[4];
-		for (int i = 0; i < 4; i++) scores[i] = Seat(i + 1).score;
+		int[] scores = System.Array.ConvertAll(seats, p => p.score);
 		Menu menu = Play.Find<Menu>();
-		Assert.Equal(FreePlay.Places(scores, true), menu.GetPlayersPosition());
+		Assert.Equal(FreePlay.Places(scores, true, true), menu.GetPlayersPosition());
 		Assert.Equal(System.Array.ConvertAll(scores, x => x.ToString()), menu.GetLastResult());
 	}
 

@@ -20,7 +20,7 @@ public class VacasTests
 		int[] scores = System.Array.ConvertAll(players, p => p.score);
 		Assert.Contains(scores, x => x > 0);
 		Menu menu = Play.Find<Menu>();
-		Assert.Equal(FreePlay.Places(scores, true), menu.GetPlayersPosition());
+		Assert.Equal(FreePlay.Places(scores, true, true), menu.GetPlayersPosition());
 		Assert.Equal(System.Array.ConvertAll(scores, x => x.ToString()), menu.GetLastResult());
 	}
 

@@ -61,7 +61,7 @@ public class FinalRankingLoadSoundBundles : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		WiiDVDFile.UnloadAssetBundle("/Bundles/Ranking/Ranking"+optionsData.language.ToString(), (int)(ushort)(optionsData.language + gameID));
+		WiiDVDFile.UnloadAssetBundle("/Bundles/Ranking/Ranking"+optionsData.language.ToString()+".unity3d", (int)(ushort)(optionsData.language + gameID));
 		soundsBuffer.Dispose();
 	}
 }

@@ -58,6 +58,7 @@ public class TournamentData {
 		currentMinigame = 0;
 		playersScore = new byte[4,3];
 		playersPosition = new byte[4];
+		playersPlaces = new byte[4];
 		playersToys = new byte[4];
 		currentPlayer = 0;
 	}

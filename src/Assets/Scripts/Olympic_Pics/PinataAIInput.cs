@@ -4,8 +4,8 @@ using System.Collections;
 [RequireComponent(typeof(PinataPlayerActions))]
 public class PinataAIInput : MonoBehaviour
 {
-	public float[] launchWaitRange;
-	public float[] hitWaitRange;
+	public float[] launchWaitRange = new float[2]{0.5f, 1.5f};
+	public float[] hitWaitRange = new float[2]{0.5f, 0.6f};
 	public int chanceToSteal;
 	public float minCandyDistance;
 
@@ -163,5 +163,6 @@ public class PinataAIInput : MonoBehaviour
 		yield return new WaitForSeconds(randomWait);
 
 		currentState = AIState.seek;
+		canMove = true;
 	}
 }

@@ -28,10 +28,11 @@ public class SaltaLaCuerdaCPUPlayer : MonoBehaviour
         reactionDistance = Random.Range(minDistanceToReaction, maxDistanceToReaction);
     }
 
-    // Watches the rope: when it comes closer and reaches the reaction distance, the player jumps
+    // Watches the rope turning round the row of players: when it comes closer and reaches the reaction distance, the player jumps
     void Update()
     {
         currentRopePosition = ropeRotator.position;
+        currentRopePosition.x = transform.position.x;
         float distance = Vector3.Distance(currentRopePosition, transform.position);
         if (launchGame)
         {

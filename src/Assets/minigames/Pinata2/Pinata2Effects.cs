@@ -72,7 +72,7 @@ public class Pinata2Effects : MonoBehaviour {
 	IEnumerator GetHit() {
 		yield return new WaitForSeconds (hitOffset); 				// Set hit sound with a delay
 		audioManager.PlayRandomBox( hitSounds, transform, 3, 1, false, false );		// Make it louder ( 3 times )
-		if (hitPlayer != 1) {
+		if (hitPlayer != -1) {
 			commonRemoteControl.DoMinWiimoteRumble(hitPlayer);
 		}
 		

@@ -1,28 +1,21 @@
 using UnityEngine;
 using System.Collections;
 
-// A thrown water balloon: enabled by GGlobosPlayer.DoThrowBallon. While enableTime lasts, touching another player
-// who is not immune wets him and gives the thrower a point; it bounces once off anything else while ricochete.
+// A thrown water balloon (a trigger): enabled by GGlobosPlayer.DoThrowBallon. While enableTime lasts, touching another
+// player who is not immune wets him and gives the thrower a point.
 public class GGlobosFireBallon : MonoBehaviour {
 
 	public GameObject ownerPlayer;
 	public bool ricochete = false;
 	public bool enableTime = true;
 
-	void OnCollisionEnter(Collision collision){
+	void OnTriggerEnter(Collider other){
 		if(!enabled || !enableTime) return;
 		GGlobosPlayer target = null;
-		for(Transform t = collision.transform; t != null && target == null; t = t.parent){
+		for(Transform t = other.transform; t != null && target == null; t = t.parent){
 			target = t.GetComponent(typeof(GGlobosPlayer)) as GGlobosPlayer;
 		}
-		if(target == null){
-			if(ricochete){
-				rigidbody.velocity -= 2 * Vector3.Dot(rigidbody.velocity, collision.contacts[0].normal) * collision.contacts[0].normal;
-				ricochete = false;
-			}
-			return;
-		}
-		if(target.gameObject == ownerPlayer || target.isImmune) return;
+		if(target == null || target.gameObject == ownerPlayer || target.isImmune) return;
 		GGlobosPlayer owner = ownerPlayer.GetComponent(typeof(GGlobosPlayer)) as GGlobosPlayer;
 		target.ApplyDamage(ownerPlayer.transform);
 		owner.AddPoint();

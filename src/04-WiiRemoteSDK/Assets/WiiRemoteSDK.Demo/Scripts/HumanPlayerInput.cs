@@ -22,7 +22,28 @@ public class PinataHumanInput : MonoBehaviour
 		playerNumber = playerActions.playerNumber;
 		
 		if(playerNumber > 0)
-			WiiInput.GetControllerState((uint)playerNumber-1);
+			remote = WiiInput.GetControllerState((uint)playerNumber-1);
+	}
+	
+	void Update ()
+	{
+		if(gameOver || Time.timeScale == 0 || playerNumber <= 0)
+			return;
+		
+		// Remote held sideways: the D-pad walks, a swing hits
+		remote = WiiInput.GetControllerState((uint)playerNumber-1);
+		movementDirection = Vector3.zero;
+		if(remote.GetButton(WiiButton.Left))
+			movementDirection.x = -1;
+		if(remote.GetButton(WiiButton.Right))
+			movementDirection.x = 1;
+		if(remote.GetButton(WiiButton.Up))
+			movementDirection.z = -1;
+		if(remote.GetButton(WiiButton.Down))
+			movementDirection.z = 1;
+		
+		if(remote.acceleration.magnitude > hitTreshold)
+			playerActions.DoHit();
 	}
 	
 	void FixedUpdate ()

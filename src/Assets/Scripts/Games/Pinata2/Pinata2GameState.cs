@@ -57,7 +57,7 @@ public class Pinata2GameState : MonoBehaviour {
 							playerHolder.GetChild(j).gameObject.AddComponent(typeof(Pinata2AIInput));
 						}
 						
-						Transform character = Instantiate(characterPrefabs[players[input.playerNumber-1].characterNumber]) as Transform;
+						Transform character = Instantiate(characterPrefabs[(int)players[input.playerNumber-1].characterNumber]) as Transform;
 						character.parent = playerHolder.GetChild(j);
 						character.localPosition = Vector3.zero;
 						character.localRotation = Quaternion.identity;

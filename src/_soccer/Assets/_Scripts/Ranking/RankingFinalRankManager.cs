@@ -35,7 +35,7 @@ public class RankingFinalRankManager : MonoBehaviour {
 	private float medalXPos, medalXPosWide;
 	private float BGsXPos;
 	private float scoreXPos, scoreXPosWide;
-	private float[] placeXPos, placeXPosWide;
+	private float[] placeXPos = new float[4], placeXPosWide = new float[4];
 	private Vector3 placeScale;
 	private Vector3 medalYScale, BGsYScale, BGsYFactor;
 
@@ -52,8 +52,8 @@ public class RankingFinalRankManager : MonoBehaviour {
 	
 	private byte[,] finalScores;
 	private byte[,] newScores;
-	private byte[] playerPlaces;
-	private int[] tempPlayerNumbers;
+	private byte[] playerPlaces = new byte[4];
+	private int[] tempPlayerNumbers = {0, 1, 2, 3};
 	
 	public string[] textToBeDisplayed;
 	
@@ -164,6 +164,33 @@ public class RankingFinalRankManager : MonoBehaviour {
 		
 		
 		DoAssignPlaces();
+	}
+	
+	// Each player in turn steps to its place while its medals are counted and converted and its place is shown; then the winner rises
+	void Update()
+	{
+		if(!placesReady || introInAction)
+			return;
+		
+		if(myState == RankingState.Intro)
+		{
+			introInAction = true;
+			StartCoroutine(DoMoveToPoint(playerPositions[curPlayer]));
+			StartCoroutine(HUDIntro(curPlayer));
+		}
+		else if(myState == RankingState.ReturnToOrigin)
+		{
+			t_Places[curPlayer].texture = t_PlacesTextures[playerPlaces[curPlayer] - 1];
+			t_Places[curPlayer].enabled = true;
+			if(++curPlayer < 4)
+				myState = RankingState.Intro;
+			else
+			{
+				myState = RankingState.End;
+				PlayLoop();
+				StartCoroutine(DoMoveWinner(playerDestinations));
+			}
+		}
 	}
 	
 	void OnGUI()
@@ -473,13 +500,13 @@ public class RankingFinalRankManager : MonoBehaviour {
 				sndManager.Play(sndVoicesHappy[(short)characters[i].characterNumber], Camera.main.transform);
 				StartCoroutine(DoWinnerAnimation(anim, t, destinations[i].position));
 				emitters[i].ParticlesActivation(true);
-				faceChanger.ChangeExpressionTo( (ChavoCharacters)i, Expressions.Festejo );
+				faceChanger.ChangeExpressionTo( (ChavoCharacters)characters[i].characterNumber, Expressions.Festejo );
 			}
 			else
 			{
 				sndManager.Play(sndVoicesSad[(short)characters[i].characterNumber], Camera.main.transform);
 				StartCoroutine(DoLoseAnimation(anim));
-				faceChanger.ChangeExpressionTo( (ChavoCharacters)i, Expressions.Trizteza );
+				faceChanger.ChangeExpressionTo( (ChavoCharacters)characters[i].characterNumber, Expressions.Trizteza );
 			}
 		}
 		yield return new WaitForSeconds(1f);

@@ -129,6 +129,7 @@ public class JalalacuerdaGame : MonoBehaviour {
 			if(playersData[i])
 			{
 				players[i].gameObject.AddComponent(typeof(JalalacuerdaHumanPlayer));
+				players[i].isHuman = true;
 			}
 			else
 			{
@@ -203,7 +204,6 @@ public class JalalacuerdaGame : MonoBehaviour {
 	      	GameOver();
 	    }
 	
-	    stepsElapsedTime += Time.deltaTime;
 	    if (stepsElapsedTime >= stepDuration) {
 	      MoveRope();
 	      ResetForces();

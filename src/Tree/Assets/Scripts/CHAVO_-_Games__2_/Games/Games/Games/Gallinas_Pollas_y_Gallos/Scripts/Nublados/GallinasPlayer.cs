@@ -256,9 +256,17 @@ public class GallinasPlayer : MonoBehaviour
 		controller.runSequence = "Run";
 		controller.idleSequence = "IdleWait";
 		controller.runTopSpeed = freeSpeed;
-		ActionFinish();
+		
+		// Throw the chicken to our egg
+		if(carringChicken && chickenOnHands) {
+			((GallinasChicken)currentChicken.GetComponent(typeof(GallinasChicken))).target = myEgg;
+			((GallinasChicken)currentChicken.GetComponent(typeof(GallinasChicken))).updatePosition = false;
+			currentChicken.SendMessage("OnLost", true, SendMessageOptions.DontRequireReceiver);
+			chickenOnHands = false;
+		}
 		
 		yield return null;
+		ActionFinish();
 	}
 	
 	// Play the push animation
