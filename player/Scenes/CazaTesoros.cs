@@ -57,7 +57,7 @@ namespace Scenes
 				GameObject trigger = Kit.Go("DigTrigger", player.transform, typeof(Rigidbody), typeof(SphereCollider), typeof(CazaTesorosColliderManager));
 				trigger.transform.localPosition = Vector3.zero;
 				trigger.rigidbody.isKinematic = true;
-				((SphereCollider)trigger.collider).radius = 0.4f;
+				((SphereCollider)trigger.collider).radius = 0.7f;
 				trigger.collider.isTrigger = true;
 				((CazaTesorosColliderManager)trigger.GetComponent(typeof(CazaTesorosColliderManager))).MaterialDig = dig;
 				gameState.players[i] = player;
@@ -67,7 +67,7 @@ namespace Scenes
 				for (int z = 0; z < 8; z++)
 				{
 					GameObject hole = Kit.Go("Hole" + (x * 8 + z + 1), typeof(BoxCollider), typeof(MeshRenderer), typeof(CazaTesorosHole));
-					hole.transform.position = new Vector3(-8.75f + 2.5f * x, 0.5f, -8.75f + 2.5f * z);
+					hole.transform.position = new Vector3(-8.75f + 2.5f * x, 1, -8.75f + 2.5f * z);
 					((BoxCollider)hole.collider).size = new Vector3(1.5f, 1, 1.5f);
 					hole.collider.isTrigger = true;
 				}

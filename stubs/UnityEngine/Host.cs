@@ -605,7 +605,10 @@ namespace UnityEngine
 		static void MouseEvents()
 		{
 			GUIElement top = null;
-			foreach (GameObject go in LiveObjects())
+			// GUI elements answer the pointer through the main camera's GUILayer
+			Camera cam = Camera.main;
+			GUILayer layer = cam != null ? cam.GetComponent<GUILayer>() : null;
+			foreach (GameObject go in layer != null && !layer.enabled ? new GameObject[0] : LiveObjects())
 			{
 				if (!go.m_Active) continue;
 				foreach (Component c in go.m_Components)

@@ -179,6 +179,7 @@ namespace UnityEngine
 			Vector3 amin, amax, bmin, bmax;
 			a.Bounds(out amin, out amax); b.Bounds(out bmin, out bmax);
 			push = Vector3.zero;
+			if (amin == amax || bmin == bmax) return false; // a collider shrunk to a point touches nothing
 			float best = float.MaxValue;
 			for (int i = 0; i < 3; i++)
 			{

@@ -115,10 +115,11 @@ namespace UnityEngine
 
 	public class AssetBundle : Object
 	{
-		public AssetBundle(string path) { name = path; }
-		// A blank asset of the asked type, named as asked.
+		public AssetBundle(string path) { this.name = path; }
+		// A blank asset of the asked type, named as asked after the bundle's file (e.g. "TitleScreen1/Title").
 		public Object Load(string name, Type type)
 		{
+			name = System.IO.Path.GetFileNameWithoutExtension(this.name) + "/" + name;
 			Object o;
 			if (type == typeof(AudioClip)) o = new AudioClip(name, 1f);
 			else if (typeof(Texture).IsAssignableFrom(type)) o = new Texture2D(name);

@@ -15,7 +15,7 @@ public class FutbolitoGameState : MonoBehaviour
     private CommonRemoteControl playersCursors;
     private CommonHUD commonHUD;
     private float waitTime;
-    private bool[] playersData;
+    private bool[] playersData = new bool[4];
     private bool alarmClockDone;
 
     public AudioClip winSnd;
@@ -26,7 +26,7 @@ public class FutbolitoGameState : MonoBehaviour
     public Material[] indicatorMaterials;
 
     public FutbolitoBall currentBall;
-    private int[] playersOrder;
+    private int[] playersOrder = new int[4];
     private int[][] teamsTemplates;
     public int scoreTeam1;
     public int scoreTeam2;
@@ -34,8 +34,8 @@ public class FutbolitoGameState : MonoBehaviour
     public FutbolitoBall ballPrefab;
     public int requiredScore;
 
-    private int[] playersPlaces;
-    private string[] playersTextScores;
+    private int[] playersPlaces = new int[4];
+    private string[] playersTextScores = new string[4];
     public int[] playersScores;
     private bool placesReady;
     public bool needANewBall;
@@ -54,6 +54,7 @@ public class FutbolitoGameState : MonoBehaviour
     // Use this for initialization
     private void Start()
     {
+        ballPosition = ballPrefab.transform.position;
         stateMaster = FindObjectOfType(typeof (GameStateMaster)) as GameStateMaster;
         menuManager = FindObjectOfType(typeof (Menu)) as Menu;
         if (stateMaster)

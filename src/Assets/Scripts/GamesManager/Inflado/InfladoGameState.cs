@@ -18,6 +18,7 @@ public class InfladoGameState : MonoBehaviour
 	public AudioClip releaseSound;
 	
 	public int pumpTime = 15;
+	public float flyTime = 5f;	// seconds the tied balloons fly, the sky scrolling, before they deflate
 	
 	CommonRemoteControl remoteController = null;
 	InfladoState state;
@@ -130,8 +131,12 @@ public class InfladoGameState : MonoBehaviour
 			musicSource = audioManager.PlayAndLoopMusic(flyMusicLoop, transform);
 			audioManager.Play(releaseSound, transform, 1, 1, false, false);
 			buttonAid.HideButton();
+			fakeSky.Activate();
 			state = InfladoState.Flying;
 		}
+		
+		if (state == InfladoState.Flying && Time.time - initTime > pumpTime + 0.5f + flyTime)
+			state = InfladoState.Deflating;
 		
 		if (state == InfladoState.Deflating)
 		{

@@ -458,6 +458,12 @@ public class FutbolitoCameraManager : UnityEngine.MonoBehaviour
 	private System.Boolean setCamera;
 	private System.Boolean stopCamera;
 	private FutbolitoGUIManager guiManager;
+	private void Start ()
+	{
+		this.gameStateScript = (FutbolitoGameState)UnityEngine.Object.FindObjectOfType(typeof(FutbolitoGameState));
+		this.hudManager = (HudManager)UnityEngine.Object.FindObjectOfType(typeof(HudManager));
+		this.guiManager = (FutbolitoGUIManager)UnityEngine.Object.FindObjectOfType(typeof(FutbolitoGUIManager));
+	}
 	private void FixedUpdate ()
 	{
 		if (((UnityEngine.Component)this).transform.position.y - this.futbolito.position.y > 13f)

@@ -16,7 +16,7 @@ public class GUIManager : MonoBehaviour {
 	public bool followMenuEntryNumeration;
 	public bool tournamentUnlock;
 	public AudioClip music;
-	private bool buttonCooldown;
+	private bool buttonCooldown = true;
 	[HideInInspector]
 	public Menu menu;
 	[HideInInspector]
@@ -121,6 +121,15 @@ public class GUIManager : MonoBehaviour {
 		
 		buttons[2].guiTexture.enabled = false;
 		StartCoroutine(EnableBackButton());
+	}
+	
+	void Update () {
+		firstRemote = WiiInput.GetControllerState(0);
+		pos = new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y / Screen.height, 0);
+		if(!blockMyself) {
+			ButtonCheck();
+			OptionCheck();
+		}
 	}
 	
 	void OnGUI () {
@@ -347,6 +356,7 @@ public class GUIManager : MonoBehaviour {
 	}
 	
 	IEnumerator FillPageEffect(int page) {
+		FillPage(page);
 		changingPage = true;
 		changePageTime = Time.time;
 		float colorMax = 1.0f;
