@@ -154,7 +154,8 @@ public class Session
 				{
 					Vector2 p = w[2].StartsWith("@") ? Locate(w[2].Substring(1)) : new Vector2(F(w[2]), F(w[3]));
 					r.pointer = new Vector2((p.x / UnityEngine.Screen.width - 0.5f) / 0.375f, (p.y / UnityEngine.Screen.height - 0.5f) * 2f);
-					Frame();
+					// the cursors follow the pointer from the next fixed step and are drawn after it
+					Frame(); Frame(); Frame();
 					break;
 				}
 			case "shake":

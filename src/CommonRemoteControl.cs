@@ -110,7 +110,7 @@ public class CommonRemoteControl : MonoBehaviour {
 	void OnGUI() {														// Draw the cursors and keep where they are.
 		if(!isCursorVisible) { return; }
 		for(int i=0;i<4;i++) {
-			if(humanPlayer[i] && (WiiDeviceType)WiiInput.GetControllerState((uint)i).deviceType != WiiDeviceType.None) {
+			if(!humanPlayer[i] || (WiiDeviceType)WiiInput.GetControllerState((uint)i).deviceType != WiiDeviceType.None) {
 				cursorPos[i] = new Rect(currentPos[i].x - cursorSize*0.5f, currentPos[i].y - cursorSize*0.5f, cursorSize, cursorSize);
 				if(curTextures[i] != null) { GUI.DrawTexture(cursorPos[i], curTextures[i]); }
 			}
@@ -221,7 +221,9 @@ public class CommonRemoteControl : MonoBehaviour {
 	}
 
 	public Vector2 GetCursorPosition(int playerNumber) {				// Get the center of the cursor box
-		return currentPos[playerNumber];
+		Vector2 tempVec = new Vector2(cursorPos[playerNumber].x + cursorPos[playerNumber].width*0.5f,
+		                              cursorPos[playerNumber].y + cursorPos[playerNumber].height*0.5f);
+		return tempVec;
 	}
 
 	public void EnableCursors() {										// Turn on the DPD.

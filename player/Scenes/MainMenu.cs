@@ -34,7 +34,6 @@ namespace Scenes
 				// a slot: its frame (the button), the game's screenshot and the lock of a game still locked
 				float x = 0.2f + 0.2f * (i % 4), y = i < 4 ? 0.62f : 0.32f;
 				options[i] = Button("Option" + i, x, y, gui);
-				options[i].transform.position = new Vector3(x, y, 1);
 				Transform slot = options[i].transform.parent;
 				Kit.GuiTex("Option" + i + "Screen", null, x, y, new Rect(-48, -36, 96, 72), slot);
 				Kit.GuiTex("Option" + i + "Lock", "Lock", x, y, new Rect(-24, -24, 48, 48), slot);
@@ -70,6 +69,7 @@ namespace Scenes
 			GameObject holder = Kit.Go(name + "Anim", parent);
 			Kit.Anim(holder, "Normal", 0.2f, "Over", 0.2f, "Active", 0.2f, "Intro", 0.2f);
 			GUITexture g = Kit.GuiTex(name, name, x, y, new Rect(-56, -40, 112, 80), holder.transform);
+			g.transform.position = new Vector3(x, y, 1);
 			return Kit.Add<CommonButtonBehavior>(g.gameObject);
 		}
 	}

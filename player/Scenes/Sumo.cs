@@ -31,6 +31,7 @@ namespace Scenes
 
 			// the ring: three levels of 20 blocks (the level is the last digit of the parent's name) around a centre that stays
 			GameObject stomp = Kit.Prefab("FloorStomp", typeof(ParticleEmitter));
+			stomp.particleEmitter.emit = false;
 			for (int level = 1; level <= 3; level++)
 			{
 				GameObject parent = Kit.Go("Level" + level);
@@ -82,6 +83,7 @@ namespace Scenes
 			Kit.Anim(Kit.Go("Magician", magician.transform), "Take 001", 1.5f);
 			SumoGameMaster master = Kit.Add<SumoGameMaster>(magician);
 			master.particles = Kit.Prefab("MagicSmoke", typeof(ParticleEmitter)).transform;
+			master.particles.particleEmitter.emit = false;
 			master.center = centre.transform;
 			master.wayPoints = new Transform[4];
 			for (int w = 0; w < 4; w++)

@@ -110,6 +110,7 @@ namespace Scenes
 			GameObject holder = Kit.Go(name + "Anim", parent);
 			Kit.Anim(holder, "Normal", 0.2f, "Over", 0.2f, "Active", 0.2f, "Intro", 0.2f);
 			GUITexture g = Kit.GuiTex(name, null, x, y, new Rect(-80, -20, 160, 40), holder.transform);
+			g.transform.position = new Vector3(x, y, 1);
 			CommonButtonBehavior b = Kit.Add<CommonButtonBehavior>(g.gameObject);
 			b.sndOver = Kit.Clip("fx_button_over");
 			b.sndClick = Kit.Clip("fx_button_click");

@@ -36,8 +36,8 @@ public class InfladoTests
 		InfladoGameState state = Play.Find<InfladoGameState>();
 		InfladoBalloonController[] balloons = Balloons();
 		while (state.GetState() != InfladoGameState.InfladoState.Pumping && !s.Ended) s.Frame();
-		s.Step("press 0 PLUS");
-		s.Step("press 1 MINUS");
+		s.Step("press 0 MINUS");
+		s.Step("press 1 PLUS");
 		for (int i = 0; i < 6; i++) { s.Step("shake 0"); s.Step("shake 1"); }
 		s.Step("until-scene Ranking 40");
 
