@@ -16,6 +16,7 @@ public static class Player
 		public int Seed;
 		public string Language = "es";
 		public bool Wide;
+		public bool NandFull;
 	}
 
 	public static int Main(string[] args)
@@ -25,6 +26,7 @@ public static class Player
 		{
 			string a = args[i];
 			if (a == "--wide") { o.Wide = true; continue; }
+			if (a == "--nand-full") { o.NandFull = true; continue; }
 			if (i + 1 >= args.Length) return Usage();
 			string v = args[++i];
 			if (a == "--script") o.Script = v;
@@ -41,7 +43,7 @@ public static class Player
 
 	static int Usage()
 	{
-		Console.Error.WriteLine("usage: Player [--script FILE] [--save DIR] [--seed N] [--language es|en|pt] [--wide]");
+		Console.Error.WriteLine("usage: Player [--script FILE] [--save DIR] [--seed N] [--language es|en|pt] [--wide] [--nand-full]");
 		return 2;
 	}
 
@@ -76,6 +78,7 @@ public class Session
 		Debug.log = output;
 		WiiConsoleSettings.language = o.Language == "en" ? WiiConsoleSettings.Language.ENGLISH : o.Language == "pt" ? WiiConsoleSettings.Language.PORTUGUESE : WiiConsoleSettings.Language.SPANISH;
 		WiiConsoleSettings.aspectRatio = o.Wide ? WiiConsoleSettings.AspectRatio.Widescreen : WiiConsoleSettings.AspectRatio.Standard;
+		NVSystem.lack = o.NandFull ? CheckResult.NO_SPACE : 0;
 		WiiInput.Calls.Clear();
 		for (int i = 0; i < 4; i++)
 		{
@@ -198,7 +201,7 @@ public class Session
 
 	public void PrintScreen()
 	{
-		m_Out.WriteLine("screen " + Application.loadedLevelName);
+		m_Out.WriteLine("screen " + Application.loadedLevelName + (Time.timeScale == 0 ? " (time stopped)" : ""));
 		foreach (GameObject go in Host.Objects())
 		{
 			if (!go.active) continue;

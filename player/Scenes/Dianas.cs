@@ -97,14 +97,13 @@ namespace Scenes
 			}
 		}
 
-		// A pop-up target (or a power-up holder, value 9) centred on centre, turning about its foot: tagged "Balloon" by
-		// DianasStaticTarget.
+		// A pop-up target (or a power-up holder, value 9), tagged "Balloon" by DianasStaticTarget: a hit turns it a quarter
+		// about x, its box as wide each way so that it stays a target.
 		static DianasTarget Target(string name, Vector3 centre, int value)
 		{
 			GameObject go = Kit.Go(name, typeof(BoxCollider), typeof(Rigidbody), typeof(DianasTarget), typeof(DianasStaticTarget));
-			go.transform.position = centre - new Vector3(0, 1.2f, 0);
-			((BoxCollider)go.collider).center = new Vector3(0, 1.2f, 0);
-			((BoxCollider)go.collider).size = new Vector3(2.4f, 2.4f, 0.2f);
+			go.transform.position = centre;
+			((BoxCollider)go.collider).size = new Vector3(2.4f, 2.4f, 2.4f);
 			go.rigidbody.isKinematic = true;
 			((DianasStaticTarget)go.GetComponent(typeof(DianasStaticTarget))).hideTime = 2f;
 			DianasTarget target = (DianasTarget)go.GetComponent(typeof(DianasTarget));

@@ -74,7 +74,7 @@ namespace Scenes
 			rank.t_Title = Kit.GuiTex("Title", null, 0.5f, 0.9f, new Rect(-128f, -32f, 256f, 64f));
 			GameObject next = Kit.Go("NextAnim");
 			Kit.Anim(next, "Normal", 0.2f, "Over", 0.2f, "Active", 0.2f, "Intro", 0.2f);
-			rank.t_Next = Kit.Add<CommonButtonBehavior>(Kit.GuiTex("Next", null, 0.85f, 0.1f, new Rect(-64f, -24f, 128f, 48f), next.transform).gameObject);
+			rank.t_Next = Kit.Add<CommonButtonBehavior>(Kit.GuiTex("NextButton", null, 0.85f, 0.1f, new Rect(-64f, -24f, 128f, 48f), next.transform).gameObject);
 			rank.t_Next.guiTexture.enabled = false;
 			rank.t_Cursor = Kit.Tex("Cursor");
 			rank.finalFadeOut = Kit.Tex("FinalFadeOut");

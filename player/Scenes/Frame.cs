@@ -12,8 +12,12 @@ namespace Scenes
 		{
 			Kit.MainCamera();
 
-			HudManager hud = Kit.Add<HudManager>(Kit.Go("HUDManager"));
-			Transform h = hud.transform;
+			// the pause buttons start before the HudManager, which hides them
+			GameObject hudObject = Kit.Go("HUDManager");
+			Transform h = hudObject.transform;
+			CommonButtonBehavior[] buttons = { Button("ResumeButton", 0.6f, h), Button("RetryButton", 0.45f, h), Button("ExitButton", 0.3f, h),
+				Button("YesButton", 0.45f, h), Button("NoButton", 0.3f, h) };
+			HudManager hud = Kit.Add<HudManager>(hudObject);
 			hud.fadePause = Fade("FadePause", h, true);
 			hud.fadePause.active = false;
 			hud.fadeWhite = Fade("FadeWhite", h, false);
@@ -21,11 +25,11 @@ namespace Scenes
 			hud.t_Cursor = Kit.Tex("Cursor");
 			hud.Sounds = Kit.Clips("snd_ready", "snd_go", "snd_finish");
 			hud.titleLabel = Kit.GuiTex("PauseTitle", null, 0.5f, 0.8f, new Rect(-128, -32, 256, 64), h);
-			hud.resumeButton = Button("ResumeButton", 0.6f, h);
-			hud.retryButton = Button("RetryButton", 0.45f, h);
-			hud.exitButton = Button("ExitButton", 0.3f, h);
-			hud.affirmativeButton = Button("YesButton", 0.45f, h);
-			hud.negativeButton = Button("NoButton", 0.3f, h);
+			hud.resumeButton = buttons[0];
+			hud.retryButton = buttons[1];
+			hud.exitButton = buttons[2];
+			hud.affirmativeButton = buttons[3];
+			hud.negativeButton = buttons[4];
 			hud.questionLabel = Kit.GuiTex("QuestionLabel", null, 0.5f, 0.6f, new Rect(-128, -24, 256, 48), h);
 			GameObject message = Kit.Go("Message", h);
 			Kit.Anim(message, "Intro", 0.5f, "Outro", 0.5f);

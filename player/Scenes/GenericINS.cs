@@ -35,6 +35,14 @@ namespace Scenes
 				short[] d = { (short)(45 + 3 * g), 1, 2, (short)(System.Array.IndexOf(s_Nunchuk, games[g]) >= 0 ? 1 : 0), 0, 0, (short)Hold(games[g]), (short)Hold(games[g]), 4, -1, -1, -1, -1, -1, -1 };
 				d.CopyTo(loading.gamesData, g * 15);
 			}
+			// the cup's final shows the leader's packages while it loads
+			if (((GameStateMaster)Object.FindObjectOfType(typeof(GameStateMaster))).levelToBeLoaded == "JalaLaCuerda")
+			{
+				JalaLaCuerdaLoadingScreen j = Kit.Add<JalaLaCuerdaLoadingScreen>(loading.gameObject);
+				j.angryMusic = Kit.Clip("angryMusic", 2f);
+				j.ChavoPack = Kit.Tex("ChavoPack"); j.QuicoPack = Kit.Tex("QuicoPack"); j.NonoPack = Kit.Tex("NonoPack"); j.PopisPack = Kit.Tex("PopisPack");
+				j.ChavoPack2 = Kit.Tex("ChavoPack2"); j.QuicoPack2 = Kit.Tex("QuicoPack2"); j.NonoPack2 = Kit.Tex("NonoPack2"); j.PopisPack2 = Kit.Tex("PopisPack2");
+			}
 
 			Transform gui = Kit.Go("InstructionsGUI").transform;
 			InstructionHandler h = Kit.Add<InstructionHandler>(Kit.Go("InstructionHandler"));

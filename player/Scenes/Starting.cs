@@ -28,6 +28,8 @@ namespace Scenes
 			Kit.Go("StartingProcess", typeof(StartingProcess));
 			Kit.Go("WiiProfiler", typeof(WiiProfiler));
 			Kit.Go("MemoryLeakDetection", typeof(MemoryLeakDetection));
+			Kit.Go("FPSGUI", typeof(FPSGUI));
+			Kit.Go("ShowFPS", typeof(ShowFPS));
 		}
 	}
 

@@ -554,7 +554,13 @@ namespace UnityEngine
 					s.Key.SetValue(null, s.Value is Array ? ((Array)s.Value).Clone() : s.Value);
 			Time.Reset(Seed);
 			AudioListener.pause = false;
+			GUI.color = Color.white;
 			WiiOS.Reset();
+			WiiInput.Reset();
+			WiiMoviePlayer.Stop();
+			Input.s_MousePosition = Vector3.zero;
+			Physics.Reset();
+			iTween.s_CameraFade = null;
 		}
 
 		// ---- the frame ----

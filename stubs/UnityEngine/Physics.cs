@@ -162,6 +162,7 @@ namespace UnityEngine
 			int x = a.GetInstanceID(), y = b.GetInstanceID();
 			return x < y ? ((long)x << 32) | (uint)y : ((long)y << 32) | (uint)x;
 		}
+		internal static void Reset() { s_Ignored.Clear(); s_Touching.Clear(); s_Pairs.Clear(); }
 		internal static bool Ignored(Collider a, Collider b) { return s_Ignored.Contains(Key(a, b)); }
 		public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }
 		public static void IgnoreCollision(Collider a, Collider b, bool ignore) { if (ignore) s_Ignored.Add(Key(a, b)); else s_Ignored.Remove(Key(a, b)); }

@@ -111,6 +111,13 @@ namespace UnityEngine
 		public static readonly List<string> Calls = new List<string>();
 		public enum DeviceType { None = 0 }
 
+		internal static void Reset()
+		{
+			for (int i = 0; i < 4; i++) { s_RumbleEnd[i] = s_SpeakerEnd[i] = 0; s_PadInfoRequested[i] = false; s_Remotes[i].m_Dpd = false; }
+			s_MouseButton = WiiButton.A;
+			Calls.Clear();
+		}
+
 		internal static void BeginFrame()
 		{
 			foreach (WiiRemote r in s_Remotes) r.BeginFrame();
@@ -184,13 +191,13 @@ namespace UnityEngine
 		public static void ShutdownSystem() { shutDown = true; Host.Quit = true; }
 		public static void Restart(int code) { Host.Restart(); }
 		public static void ReturnToDataManager() { returnedToDataManager = true; Host.Quit = true; }
-		internal static void Reset() { powerButtonState = resetButtonState = false; }
+		internal static void Reset() { powerButtonState = resetButtonState = shutDown = returnedToDataManager = false; }
 	}
 
 	public static class WiiHomeMenu
 	{
 		public static int shown;
-		public static void Show() { shown++; }
+		public static void Show() { shown++; if (Debug.log != null) Debug.log.WriteLine("HOME Menu shown"); }
 	}
 
 	public static class WiiVI
@@ -246,7 +253,7 @@ namespace UnityEngine
 			s_End = Time.realtimeSinceStartup + movieLength;
 		}
 		public static bool IsPlaying() { return Time.realtimeSinceStartup < s_End; }
-		public static void Stop() { s_End = -1; }
+		public static void Stop() { s_End = -1; s_Ready = false; }
 	}
 
 	public static class WiiPerf
@@ -343,8 +350,9 @@ namespace UnityEngine
 			if (success) File.Delete(real);
 			return null;
 		}
-		// room for the blocks and files asked for: the save folder always has it
-		public object Check(int blocks, int inodes) { checkResult = 0; success = true; return null; }
+		// what the NAND lacks for the blocks and files asked for, set by the Player (none: the save folder has room)
+		public static CheckResult lack;
+		public object Check(int blocks, int inodes) { checkResult = lack; success = true; return null; }
 		public bool TestCheckResult(CheckResult r) { return (checkResult & r) != 0; }
 		public object Move(string path, string directory)
 		{

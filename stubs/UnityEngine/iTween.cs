@@ -14,7 +14,7 @@ public class iTween : MonoBehaviour
 	float fromAlpha, toAlpha;
 	string onComplete;
 	GameObject onCompleteTarget;
-	static GameObject s_CameraFade;
+	internal static GameObject s_CameraFade;
 
 	public static Hashtable Hash(params object[] args)
 	{

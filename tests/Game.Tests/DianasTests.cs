@@ -7,6 +7,7 @@ public class DianasTests
 	static void Shoot(Session s, int player, string aim)
 	{
 		s.Step("point " + player + " " + aim + " 240");
+		s.Step("point " + player + " " + aim + " 241");
 		s.Step("tap " + player + " A");
 		s.Wait(0.6f);
 	}
@@ -32,8 +33,7 @@ public class DianasTests
 	{
 		Session s = FreePlay.Load("Dianas", 1, true, true, true, true);
 		s.Wait(5f);
-		s.Step("point 0 181 240");
-		s.Step("point 1 181 240");
+		foreach (string aim in new string[] { "181 240", "181 241" }) { s.Step("point 0 " + aim); s.Step("point 1 " + aim); }
 		s.Step("press 0 A");
 		s.Step("press 1 A");
 		Assert.Equal(35, Score(0));

@@ -23,7 +23,7 @@ public class SumoTests
 	[Fact]
 	public void TheFirstToFallIsFourthAndTheLastSurvivorFirst()
 	{
-		Session s = FreePlay.Load("Sumo", 0, false, false, false, false);
+		Session s = FreePlay.Load("Sumo", 3, false, false, false, false);
 		SumoPlayer[] players = Players();
 		List<int> fallen = new List<int>();
 		while (Application.loadedLevelName == "Sumo")
@@ -35,7 +35,8 @@ public class SumoTests
 		Assert.Equal(3, fallen.Count);
 		byte[] places = Play.Find<Menu>().GetPlayersPosition();
 		for (int k = 0; k < 3; k++) Assert.Equal(4 - k, places[fallen[k]]);
-		Assert.Equal(1, places[0 + 1 + 2 + 3 - fallen[0] - fallen[1] - fallen[2]]);
+		int survivor = 6 - fallen[0] - fallen[1] - fallen[2];
+		Assert.Equal(1, places[survivor]);
 	}
 
 	[Fact]

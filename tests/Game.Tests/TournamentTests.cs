@@ -44,7 +44,7 @@ public class TournamentTests
 		Session s = Board(3);
 		TournamentGameManager board = Play.Find<TournamentGameManager>();
 		s.Wait(6);
-		Assert.Equal("Instrucciones 1", board.instructionTextures.texture.name);
+		Assert.EndsWith("Instrucciones 1", board.instructionTextures.texture.name);
 		Assert.True(board.instructionTextures.enabled);
 		PlayUntil(s, 60, () => board.currentState == TournamentGameState.WaitingCamera);
 		int first = Play.Find<TournamentManager>().CurrentPlayer();

@@ -702,11 +702,11 @@ public class GameStateMaster : MonoBehaviour {
 			string sToDisplay=messageToDisplayMasterPortuguese;
 			if(gameOptions.dataGames.language==0)
 			{
-				sToDisplay= WiiMessages.GetMessageWithLanguage(WiiMessageType.CALibrationRefuseMessage,WiiConsoleSettings.Language.ENGLISH);
+				sToDisplay= WiiMessages.GetMessageWithLanguage(WiiMessageType.CALibrationRefuseMessage,WiiConsoleSettings.Language.SPANISH);
 			}
 			if(gameOptions.dataGames.language==1)
 			{
-				sToDisplay=WiiMessages.GetMessageWithLanguage(WiiMessageType.CALibrationRefuseMessage,WiiConsoleSettings.Language.SPANISH);
+				sToDisplay=WiiMessages.GetMessageWithLanguage(WiiMessageType.CALibrationRefuseMessage,WiiConsoleSettings.Language.ENGLISH);
 			}
 			
 			if(levelName=="TitleScreen" || levelName=="Creditos")

@@ -163,6 +163,15 @@ public class Menu: MonoBehaviour
         showDeniedHomeTexture = false;
     }
 
+    void OnGUI()
+    {
+        if (showDeniedHomeTexture && deniedHomeTexture != null)
+        {
+            float h = WiiConsoleSettings.aspectRatio == WiiConsoleSettings.AspectRatio.Standard ? homeH : homeHW;
+            GUI.DrawTexture(new Rect(xPos * Screen.width, yPos * Screen.height, homeW * Screen.width, h * Screen.height), deniedHomeTexture);
+        }
+    }
+
 	// Get/Set player number
 	public byte getPlayerNumber()
 	{

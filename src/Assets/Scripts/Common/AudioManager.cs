@@ -6,6 +6,7 @@ public class AudioManager : MonoBehaviour {
 	public float masterFXVolume = 1f;
 	public float masterMusicVolume = 1f;
 	private GameOptions gameOptions;
+	private bool optionsRead;
 
 	void Awake() {
 		DontDestroyOnLoad(gameObject);
@@ -13,7 +14,14 @@ public class AudioManager : MonoBehaviour {
 
 	void Start() {
 		gameOptions = (GameOptions)FindObjectOfType(typeof(GameOptions));
-		UpdateOptionsData();
+	}
+
+	// The volumes saved on the NAND, once they are read.
+	void Update() {
+		if (!optionsRead && gameOptions != null && gameOptions.readDataDone) {
+			optionsRead = true;
+			UpdateOptionsData();
+		}
 	}
 
 	// Volumes are kept 0..10 in the options.
