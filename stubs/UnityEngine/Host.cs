@@ -40,7 +40,6 @@ namespace UnityEngine
 		public static bool Quit;
 
 		public static void AddScene(string name, Action setup) { if (!s_Scenes.ContainsKey(name)) s_SceneOrder.Add(name); s_Scenes[name] = setup; }
-		public static bool HasScene(string name) { return s_Scenes.ContainsKey(name); }
 		public static IList<string> Draws { get { return s_Draws; } }
 
 		// ---- objects ----

@@ -108,7 +108,6 @@ namespace UnityEngine
 			}
 			return dir * len;
 		}
-		public static Vector3 Project(Vector3 v, Vector3 n) { float s = Dot(n, n); return s < 1e-10f ? zero : n * Dot(v, n) / s; }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
@@ -329,25 +328,6 @@ namespace UnityEngine
 				a.m20 * v.x + a.m21 * v.y + a.m22 * v.z + a.m23 * v.w,
 				a.m30 * v.x + a.m31 * v.y + a.m32 * v.z + a.m33 * v.w);
 		}
-		public Vector3 MultiplyPoint3x4(Vector3 p) { Vector4 r = this * new Vector4(p.x, p.y, p.z, 1); return r; }
-		public Vector3 MultiplyVector(Vector3 p) { Vector4 r = this * new Vector4(p.x, p.y, p.z, 0); return r; }
-		// Inverse of an affine matrix.
-		public Matrix4x4 inverse
-		{
-			get
-			{
-				float det = m00 * (m11 * m22 - m12 * m21) - m01 * (m10 * m22 - m12 * m20) + m02 * (m10 * m21 - m11 * m20);
-				Matrix4x4 r = identity;
-				if (Math.Abs(det) < 1e-12f) return r;
-				float id = 1f / det;
-				r.m00 = (m11 * m22 - m12 * m21) * id; r.m01 = (m02 * m21 - m01 * m22) * id; r.m02 = (m01 * m12 - m02 * m11) * id;
-				r.m10 = (m12 * m20 - m10 * m22) * id; r.m11 = (m00 * m22 - m02 * m20) * id; r.m12 = (m02 * m10 - m00 * m12) * id;
-				r.m20 = (m10 * m21 - m11 * m20) * id; r.m21 = (m01 * m20 - m00 * m21) * id; r.m22 = (m00 * m11 - m01 * m10) * id;
-				Vector3 t = -(r.MultiplyVector(new Vector3(m03, m13, m23)));
-				r.m03 = t.x; r.m13 = t.y; r.m23 = t.z;
-				return r;
-			}
-		}
 	}
 
 	public static class Mathf
@@ -369,9 +349,7 @@ namespace UnityEngine
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 		public static float Sign(float f) { return f >= 0 ? 1f : -1f; }
@@ -386,7 +364,6 @@ namespace UnityEngine
 		public static float Repeat(float t, float length) { return t - Floor(t / length) * length; }
 		public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Abs(t - length); }
 		public static float MoveTowards(float a, float b, float maxDelta) { return Abs(b - a) <= maxDelta ? b : a + Sign(b - a) * maxDelta; }
-		public static bool Approximately(float a, float b) { return Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), 1.1e-44f); }
 		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
 		{
 			return SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
@@ -458,7 +435,6 @@ namespace UnityEngine
 		public Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
 		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
 		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
-		public Vector3 GetPoint(float d) { return m_Origin + m_Direction * d; }
 	}
 
 	// Seeded by the host: the same seed plays the same game.
@@ -487,6 +463,5 @@ namespace UnityEngine
 				}
 			}
 		}
-		public static Vector3 onUnitSphere { get { Vector3 v; do v = insideUnitSphere; while (v.sqrMagnitude < 1e-6f); return v.normalized; } }
 	}
 }

@@ -308,7 +308,6 @@ namespace UnityEngine
 		internal List<Vector3> m_Pos = new List<Vector3>(), m_Vel = new List<Vector3>();
 		internal List<float> m_Energy = new List<float>();
 		float m_Carry;
-		public int particleCount { get { return m_Pos.Count; } }
 		public void Emit() { Emit(Mathf.RoundToInt(Random.Range(minEmission, maxEmission))); }
 		public void Emit(int count)
 		{

@@ -75,7 +75,6 @@ namespace UnityEngine
 		public float fieldOfView = 60f;
 		public Color backgroundColor;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public float nearClipPlane = 0.3f;
 
 		// The first enabled camera tagged MainCamera.
 		static readonly List<Camera> s_Cameras = new List<Camera>();
@@ -128,7 +127,6 @@ namespace UnityEngine
 			o.name = name;
 			return o;
 		}
-		public void Unload(bool all) { }
 	}
 
 	public static class Gizmos
