@@ -493,6 +493,8 @@ namespace UnityEngine
 
 		public static void Boot(string scene)
 		{
+			// the console's runtime reads and writes numbers with a "." whatever the machine's culture (FillScores parses "score.player")
+			System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 			Time.Reset(Seed);
 			Random.seed = Seed;
 			PlayerPrefs.Load();
