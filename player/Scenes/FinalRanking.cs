@@ -76,6 +76,7 @@ namespace Scenes
 			Kit.Anim(next, "Normal", 0.2f, "Over", 0.2f, "Active", 0.2f, "Intro", 0.2f);
 			rank.t_Next = Kit.Add<CommonButtonBehavior>(Kit.GuiTex("NextButton", null, 0.85f, 0.1f, new Rect(-64f, -24f, 128f, 48f), next.transform).gameObject);
 			rank.t_Next.guiTexture.enabled = false;
+			rank.t_Next.transform.position = new Vector3(0.85f, 0.1f, 5f);
 			rank.t_Cursor = Kit.Tex("Cursor");
 			rank.finalFadeOut = Kit.Tex("FinalFadeOut");
 			rank.fadeIn = Kit.Go("FadeIn", typeof(GUITexture));
