@@ -93,14 +93,12 @@ namespace Scenes
 			return go;
 		}
 
-		// A pause button: a GUITexture under an object whose Animation has the clips CommonButtonBehavior plays.
+		// A pause button, hidden until the pause.
 		static CommonButtonBehavior Button(string name, float y, Transform parent)
 		{
-			GameObject holder = Kit.Go(name + "Anim", parent);
-			Kit.Anim(holder, "Normal", 0.2f, "Over", 0.2f, "Active", 0.2f, "Intro", 0.2f);
-			GUITexture g = Kit.GuiTex(name, null, 0.5f, y, new Rect(-96, -24, 192, 48), holder.transform);
-			g.enabled = false;
-			return Kit.Add<CommonButtonBehavior>(g.gameObject);
+			CommonButtonBehavior b = Kit.Button(name, null, 0.5f, y, new Rect(-96, -24, 192, 48), parent);
+			b.guiTexture.enabled = false;
+			return b;
 		}
 	}
 }

@@ -50,6 +50,16 @@ namespace Scenes
 			return Add<GUIText>(go);
 		}
 
+		// A GUITexture button over the other GUI, under an object whose Animation has the clips CommonButtonBehavior plays.
+		public static CommonButtonBehavior Button(string name, string texture, float x, float y, Rect inset, Transform parent)
+		{
+			GameObject holder = Go(name + "Anim", parent);
+			Anim(holder, "Normal", 0.2f, "Over", 0.2f, "Active", 0.2f, "Intro", 0.2f);
+			GUITexture g = GuiTex(name, texture, x, y, inset, holder.transform);
+			g.transform.position = new Vector3(x, y, 1);
+			return Add<CommonButtonBehavior>(g.gameObject);
+		}
+
 		public static Camera MainCamera()
 		{
 			GameObject go = Go("Main Camera", typeof(Camera), typeof(GUILayer), typeof(AudioListener));

@@ -63,14 +63,9 @@ namespace Scenes
 			m.playOffTextures = Kit.Texs("Play_Off_ES", "Play_Off_EN", "Play_Off_PT");
 		}
 
-		// A GUITexture button under an object whose Animation has the clips CommonButtonBehavior plays.
 		public static CommonButtonBehavior Button(string name, float x, float y, Transform parent)
 		{
-			GameObject holder = Kit.Go(name + "Anim", parent);
-			Kit.Anim(holder, "Normal", 0.2f, "Over", 0.2f, "Active", 0.2f, "Intro", 0.2f);
-			GUITexture g = Kit.GuiTex(name, name, x, y, new Rect(-56, -40, 112, 80), holder.transform);
-			g.transform.position = new Vector3(x, y, 1);
-			return Kit.Add<CommonButtonBehavior>(g.gameObject);
+			return Kit.Button(name, name, x, y, new Rect(-56, -40, 112, 80), parent);
 		}
 	}
 }

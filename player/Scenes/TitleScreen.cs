@@ -107,11 +107,7 @@ namespace Scenes
 
 		static CommonButtonBehavior Button(string name, float x, float y, Transform parent)
 		{
-			GameObject holder = Kit.Go(name + "Anim", parent);
-			Kit.Anim(holder, "Normal", 0.2f, "Over", 0.2f, "Active", 0.2f, "Intro", 0.2f);
-			GUITexture g = Kit.GuiTex(name, null, x, y, new Rect(-80, -20, 160, 40), holder.transform);
-			g.transform.position = new Vector3(x, y, 1);
-			CommonButtonBehavior b = Kit.Add<CommonButtonBehavior>(g.gameObject);
+			CommonButtonBehavior b = Kit.Button(name, null, x, y, new Rect(-80, -20, 160, 40), parent);
 			b.sndOver = Kit.Clip("fx_button_over");
 			b.sndClick = Kit.Clip("fx_button_click");
 			return b;
