@@ -309,8 +309,10 @@ namespace UnityEngine
 		public object Create(string path, int permissions, int attributes)
 		{
 			string real = NVDirectory.Real(path);
-			success = !File.Exists(real);
-			result = success ? Result.OK : Result.EXISTS;
+			bool exists = File.Exists(real);
+			// a full NAND has no room for a new file
+			success = !exists && (NVSystem.lack & CheckResult.NO_SPACE) == 0;
+			result = success ? Result.OK : exists ? Result.EXISTS : Result.FAILURE;
 			if (success) { Directory.CreateDirectory(Path.GetDirectoryName(real)); File.WriteAllBytes(real, new byte[0]); }
 			return null;
 		}
@@ -332,7 +334,8 @@ namespace UnityEngine
 		}
 		public object Write(AlignedBuffer buffer, int count)
 		{
-			success = m_Path != null;
+			// a full NAND has no room for a file to grow
+			success = m_Path != null && ((NVSystem.lack & CheckResult.NO_SPACE) == 0 || count <= new FileInfo(m_Path).Length);
 			if (success) { byte[] data = new byte[count]; Array.Copy(buffer.m_Data, data, count); File.WriteAllBytes(m_Path, data); }
 			return null;
 		}

@@ -76,4 +76,19 @@ public class MessagesTests
 		Assert.True(WiiOS.returnedToDataManager);
 		Assert.Contains("Wii System Memory screen", Play.Output.ToString());
 	}
+
+	[Fact]
+	public void AFullNandRefusesTheOptionsSaveAndKeepsTheOldFile()
+	{
+		string save = Play.NewSave(), options = Path.Combine(save, "nand", "title", "chavo", "options.bin");
+		Play.Run(save, "until-scene TitleScreen 30");
+		byte[] before = File.ReadAllBytes(options);
+		Player.Options o = new Player.Options();
+		o.Save = save; o.NandFull = true;
+		new Session(o, Play.Output = new StringWriter()).Run(new[] { "until-scene TitleScreen 30", "wait 1", "tap 0 A", "wait 5",
+			"point 0 @OptionsButton", "tap 0 A", "wait 2", "point 0 340 276", "press 0 A", "release 0 A", "tap 0 MINUS", "wait 3" });
+		Assert.Equal(0.2f, Play.Find<AudioManager>().masterMusicVolume, 3);
+		Assert.Equal(ChavoMessageType.None, Play.Find<MessageContainer>().curMessage);
+		Assert.Equal(before, File.ReadAllBytes(options));
+	}
 }
