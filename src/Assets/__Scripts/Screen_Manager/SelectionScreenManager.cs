@@ -244,6 +244,9 @@ public class SelectionScreenManager : MonoBehaviour {
     commonControl.DoSetAllRemoteAudioVolume(0.5f);
 
     SetAvailableCharacters();
+    if (currentScreen == MenuState.CharacterSelection) {
+      DrawCharacterSelection();
+    }
 
     Vector2 mouseSense = new Vector2(1.0f, 1.0f);
     WiiInput.SetMouseSensitivity(mouseSense);
@@ -260,6 +263,7 @@ public class SelectionScreenManager : MonoBehaviour {
 
   private void Update() {
     pos = new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y / Screen.height, 0);
+    if (messageContainer.auxMessage != ChavoMessageType.None || (messageContainer.curMessage != ChavoMessageType.None && messageContainer.curMessage != ChavoMessageType.LowBattery)) { return; }
     switch (currentScreen) {
       case MenuState.Intro:
       case MenuState.Start:
@@ -866,6 +870,8 @@ public class SelectionScreenManager : MonoBehaviour {
       currentScreen = MenuState.Moving;
       cameraAnimation.Play("SelectionToPrincipal");
       buttonBack.down = false;
+      buttonNext.down = false;
+      HideButtons();
       commonControl.DisableCursors();
 
       return false;
