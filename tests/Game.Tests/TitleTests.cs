@@ -30,6 +30,18 @@ public class TitleTests
 	}
 
 	[Fact]
+	public void BackFromTheSelectionTakesItDownAndFreeAgainWaitsForAChoice()
+	{
+		Session s = ToSelection(Play.NewSave());
+		s.Run(new[] { "point 0 @1", "tap 0 A", "wait 0.5", "tap 0 MINUS", "wait 4", "screen" });
+		Assert.DoesNotContain("(NextButton)", Play.Output.ToString());
+		s.Run(new[] { "point 0 @NextButton", "tap 0 A", "wait 1", "point 0 @FreeButton", "tap 0 A", "wait 5" });
+		Assert.Equal("TitleScreen", Application.loadedLevelName);
+		Assert.Equal(MenuState.CharacterSelection, Play.Find<SelectionScreenManager>().currentScreen);
+		Assert.Equal(new[] { false, false, false, false }, Play.Find<GameStateMaster>().nonInvitedPlayer);
+	}
+
+	[Fact]
 	public void OptionsAreSavedWhenLeavingAndReadBackOnTheNextRun()
 	{
 		string save = Play.NewSave();
