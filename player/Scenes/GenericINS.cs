@@ -45,22 +45,26 @@ namespace Scenes
 			}
 
 			Transform gui = Kit.Go("InstructionsGUI").transform;
+			// the buttons start before the InstructionHandler, which disables the Back button
+			CommonButtonBehavior[] buttons = { MainMenu.Button("NextButton", 0.85f, 0.08f, gui), MainMenu.Button("BackButton", 0.15f, 0.08f, gui),
+				MainMenu.Button("MinusButton", 0.1f, 0.45f, gui), MainMenu.Button("PlusButton", 0.9f, 0.45f, gui) };
 			InstructionHandler h = Kit.Add<InstructionHandler>(Kit.Go("InstructionHandler"));
 			h.HUDComponents = Kit.Texs("Sheet_Notes", "Sheet_Wiimote", "Sheet_Nunchuck");
 			h.HUDComponentsShadow = Kit.Texs("Sheet_Notes_Shadow", "Sheet_Wiimote_Shadow", "Sheet_Nunchuck_Shadow");
 			h.BGSheets = new GUITexture[4];
-			for (int i = 0; i < 3; i++) h.BGSheets[i] = Kit.GuiTex("SheetTab" + i, null, 0.45f + 0.16f * i, 0.72f, new Rect(-48, -36, 96, 72), gui);
-			h.BGSheets[3] = Kit.GuiTex("InstructionPage", null, 0.5f, 0.45f, new Rect(-200, -100, 400, 200), gui);
+			// the sheet tabs under the page, where InstructionHandler takes their clicks (4:3)
+			for (int i = 0; i < 3; i++) h.BGSheets[i] = Kit.GuiTex("SheetTab" + i, null, 0.46f + 0.1675f * i, 0.285f, new Rect(-48, -36, 96, 72), gui);
+			h.BGSheets[3] = Kit.GuiTex("InstructionPage", null, 0.5f, 0.6f, new Rect(-200, -100, 400, 200), gui);
 			h.instructionsMusic = Kit.Clip("music_instructions", 60f);
 			h.animations = new AnimationClip[] { new AnimationClip("Idle", 2f), new AnimationClip("Horizontal", 2f), new AnimationClip("Vertical", 2f),
 				new AnimationClip("Dart", 2f), new AnimationClip("Nunchuck", 2f) };
 			h.fadeIntro = fadeIntro;
 			h.fadeIn = Kit.Go("FadeIn");
 			h.fadeIn.active = false;
-			h.nextButton = MainMenu.Button("NextButton", 0.85f, 0.08f, gui);
-			h.backButton = MainMenu.Button("BackButton", 0.15f, 0.08f, gui);
-			h.minusButton = MainMenu.Button("MinusButton", 0.1f, 0.45f, gui);
-			h.plusButton = MainMenu.Button("PlusButton", 0.9f, 0.45f, gui);
+			h.nextButton = buttons[0];
+			h.backButton = buttons[1];
+			h.minusButton = buttons[2];
+			h.plusButton = buttons[3];
 			h.titleGUITexture = Kit.GuiTex("GameTitle", null, 0.3f, 0.9f, new Rect(-100, -20, 200, 40), gui);
 			h.titleWoodTexture = Kit.GuiTex("TitleWood", "TitleWood", 0.3f, 0.9f, new Rect(-110, -25, 220, 50), gui);
 			h.t_Cursor = Kit.Tex("Cursor");

@@ -82,4 +82,16 @@ public class TitleTests
 		Assert.False(h.plusButton.guiTexture.enabled);
 		s.Run(new[] { "tap 0 MINUS", "until-scene MainMenu 10" });
 	}
+
+	[Fact]
+	public void TheInstructionsBackButtonLeadsBackToTheMenu()
+	{
+		Session s = Play.Start(Play.NewSave());
+		s.Run(new[] { "until-scene TitleScreen 30" });
+		Play.Find<GameStateMaster>().levelToBeLoaded = "Porquiza";
+		Application.LoadLevel("GenericINS");
+		s.Run(new[] { "wait 3", "point 0 @BackButton", "tap 0 A", "until-scene MainMenu 10" });
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.DoesNotContain("error:", Play.Output.ToString());
+	}
 }
