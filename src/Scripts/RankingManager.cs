@@ -52,7 +52,7 @@ public class RankingManager : MonoBehaviour
     public byte[] indexPositions;
     
     public Texture t_Cursor;
-    private float cursorSize;
+    private float cursorSize = 0.08f;
     private Vector3 pos;
     private Vector2 texturePos;
     private bool firstNext = true;
@@ -223,6 +223,7 @@ public class RankingManager : MonoBehaviour
     
     void Update()
     {
+        pos = new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y / Screen.height, 0);
         CheckButtons();
     }
     

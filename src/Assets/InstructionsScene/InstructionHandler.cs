@@ -331,6 +331,7 @@ public class InstructionHandler : MonoBehaviour {
 		var cursorWidth = cursorSize * Screen.height;
 		var cursorHeight = cursorSize * Screen.height;
 		
+		pos = new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y / Screen.height, 0);
 		if ((pos.x!=0) || (pos.y!=0)) // Update latest valid position, if any
 		{
 			texturePos.x = pos.x;

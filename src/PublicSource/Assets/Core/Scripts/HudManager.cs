@@ -399,6 +399,7 @@ public class HudManager : MonoBehaviour
 			float curCursorSize = cursorSize * Screen.height;
 			float curCursorSizeH = cursorSize * Screen.height;
 			
+			pos = new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y / Screen.height, 0);
 			texturePos.x = pos.x;
 			texturePos.y = pos.y;
 			

@@ -61,7 +61,7 @@ public class RankingFinalRankManager : MonoBehaviour {
 	public byte[] indexPositions;
 	
 	public Texture t_Cursor;
-	private float cursorSize;
+	private float cursorSize = 0.08f;
 	private Vector3 pos;
 	private Vector2 texturePos;
 
@@ -169,6 +169,7 @@ public class RankingFinalRankManager : MonoBehaviour {
 	// Each player in turn steps to its place while its medals are counted and converted and its place is shown; then the winner rises
 	void Update()
 	{
+		pos = new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y / Screen.height, 0);
 		if(!placesReady || introInAction)
 			return;
 		
