@@ -52,14 +52,14 @@ namespace Scenes
 			}
 			rank.indexPositions = new byte[] { 0, 1, 2, 3 };
 
-			// The medals board (trophies, crowns, medals), the places, the title, Next and the winner
+			// The medals board (trophies, crowns, medals), the places (the manager places and sizes both), the title, Next and the winner
 			rank.t_Medals = new GUITexture[3];
 			rank.t_BGs = new GUITexture[3];
 			rank.t_Score = new GUIText[3];
 			string[] medal = { "Trophy", "Crown", "Medal" };
 			for (int k = 0; k < 3; k++)
 			{
-				rank.t_Medals[k] = Kit.GuiTex(medal[k], medal[k], 0.3f, 0.7f - k * 0.15f, new Rect(-32f, -32f, 64f, 64f));
+				rank.t_Medals[k] = Kit.GuiTex(medal[k], medal[k], 0.3f, 0.7f - k * 0.15f, new Rect());
 				rank.t_BGs[k] = Kit.GuiTex(medal[k] + "BG", "MedalBG", 0.35f, 0.7f - k * 0.15f, new Rect(-64f, -32f, 128f, 64f));
 				rank.t_Score[k] = Kit.GuiText(medal[k] + "Score", 0.4f, 0.7f - k * 0.15f);
 			}
@@ -67,7 +67,7 @@ namespace Scenes
 			rank.t_Places = new GUITexture[4];
 			for (int i = 0; i < 4; i++)
 			{
-				rank.t_Places[i] = Kit.GuiTex("Place" + i, null, 0.2f + i * 0.2f, 0.2f, new Rect(-32f, -32f, 64f, 64f));
+				rank.t_Places[i] = Kit.GuiTex("Place" + i, null, 0.2f + i * 0.2f, 0.2f, new Rect());
 				rank.t_Places[i].enabled = false;
 			}
 			rank.t_PlacesTextures = Kit.Texs("Place1", "Place2", "Place3", "Place4");

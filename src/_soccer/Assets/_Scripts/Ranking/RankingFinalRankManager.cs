@@ -32,12 +32,12 @@ public class RankingFinalRankManager : MonoBehaviour {
 	//Scale Control
 	private float screenW, screenH;
 	private Vector3 titleScale;
-	private float medalXPos, medalXPosWide;
-	private float BGsXPos;
-	private float scoreXPos, scoreXPosWide;
-	private float[] placeXPos = new float[4], placeXPosWide = new float[4];
-	private Vector3 placeScale;
-	private Vector3 medalYScale, BGsYScale, BGsYFactor;
+	private float medalXPos = 0.3f, medalXPosWide = 0.3f;
+	private float BGsXPos = 0.35f;
+	private float scoreXPos = 0.4f, scoreXPosWide = 0.4f;
+	private float[] placeXPos = {0.2f, 0.4f, 0.6f, 0.8f}, placeXPosWide = {0.2f, 0.4f, 0.6f, 0.8f};
+	private Vector3 placeScale = new Vector3(0.09f, 0.0675f, 0.12f);
+	private Vector3 medalYScale = new Vector3(0.12f, 0.12f, 0.12f), BGsYScale, BGsYFactor;
 
 	public Transform[] playerDestinations;
 	
@@ -66,7 +66,7 @@ public class RankingFinalRankManager : MonoBehaviour {
 	private Vector2 texturePos;
 
 	#region Conversion Variables
-	private float convertionTime;
+	private float convertionTime = 0.1f;
 	#endregion
 	
 	//Selection Variables
