@@ -204,6 +204,7 @@ public class JalalacuerdaGame : MonoBehaviour {
 	      	GameOver();
 	    }
 	
+	    stepsElapsedTime += Time.deltaTime;
 	    if (stepsElapsedTime >= stepDuration) {
 	      MoveRope();
 	      ResetForces();
