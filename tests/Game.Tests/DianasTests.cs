@@ -50,6 +50,18 @@ public class DianasTests
 	}
 
 	[Fact]
+	public void AShotAtTheTopRowGivesTheTopRowsValue45()
+	{
+		Session s = FreePlay.Load("Dianas", 1, true, true, true, true);
+		s.Wait(5f);
+		s.Step("point 0 181 344");
+		s.Step("point 0 181 345");
+		s.Step("tap 0 A");
+		s.Wait(0.6f);
+		Assert.Equal(45, Score(0));
+	}
+
+	[Fact]
 	public void EqualScoresShareAPlace()
 	{
 		Session s = FreePlay.Load("Dianas", 1, true, true, true, true);

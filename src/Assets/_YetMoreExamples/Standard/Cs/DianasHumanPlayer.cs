@@ -36,6 +36,7 @@ public class DianasHumanPlayer : MonoBehaviour {
 		// Permitimos un movimiento mínimo del wiimote antes de mover el cursor
 		if(playerRemote.positionDiff.magnitude > moveThreshold){
 			thisPlayer.currentPos = playerCursor.GetCurrentPosition(playerNumber);
+			thisPlayer.currentPos.y = Screen.height - thisPlayer.currentPos.y;
 			lastPosition = thisPlayer.currentPos;
 		}else{
 			thisPlayer.currentPos = lastPosition;
