@@ -12,7 +12,7 @@ public class DianasTarget : MonoBehaviour {
 	 private DianasGameState gameState;
 	 
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 		gameState = (DianasGameState)FindObjectOfType(typeof(DianasGameState));
 	}
 	
