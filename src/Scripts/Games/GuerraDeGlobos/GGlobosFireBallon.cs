@@ -20,7 +20,7 @@ public class GGlobosFireBallon : MonoBehaviour {
 		target.ApplyDamage(ownerPlayer.transform);
 		owner.AddPoint();
 		enableTime = false;
-		Destroy(gameObject);
+		renderer.enabled = false;
 	}
 
 	// After the fall the balloon rolls to a stop.

@@ -269,7 +269,7 @@ public class GGlobosPlayer : MonoBehaviour {
 		float aim;
 		
 		// h = altura
-		height = ball.position.y + ( - 1.5f);
+		height = ball.position.y + ( + 1.5f);
 		gravity = 11.9f ;
 		
 		time = 2 * Mathf.Sqrt( 2f * height / gravity) ;
