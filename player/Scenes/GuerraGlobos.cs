@@ -1,5 +1,5 @@
 // "GuerraGlobos": a yard with four bases in its corners (covers that close while they shuffle), four players who carry
-// a water balloon on their back, Rufino in the middle and the camera flying in from above.
+// two water balloons on their back, Rufino in the middle and the camera flying in from above.
 using UnityEngine;
 
 namespace Scenes
@@ -90,7 +90,7 @@ namespace Scenes
 				mc.otherSequence = "";
 				GGlobosPlayer gp = Kit.Add<GGlobosPlayer>(p);
 				gp.ballonObject = ballon;
-				gp.ballonNumber = 1;
+				gp.ballonNumber = 2;
 				gp.audioManager = audioManager;
 				gp.audioClips = clips;
 				Kit.Anim(Kit.Go("Model", p.transform), "IdleBallon", 1f, "TrotBallon", 0.6f, "IdleNotBallon", 1f, "TrotNotBallon", 0.6f,
@@ -99,8 +99,9 @@ namespace Scenes
 				GameObject holder = Kit.Go("BallonHolder", p.transform, typeof(GGlobosAddBallon));
 				holder.transform.localPosition = new Vector3(0f, 2.6f, 0f);
 				GameObject carried = Kit.Go("CarriedBallon", holder.transform, typeof(MeshRenderer));
-				carried.renderer.enabled = false;
-				((GGlobosCarrier)p.GetComponent(typeof(GGlobosCarrier))).ballonRenders = new Renderer[] { carried.renderer };
+				GameObject carried2 = Kit.Go("CarriedBallon2", holder.transform, typeof(MeshRenderer));
+				carried.renderer.enabled = carried2.renderer.enabled = false;
+				((GGlobosCarrier)p.GetComponent(typeof(GGlobosCarrier))).ballonRenders = new Renderer[] { carried.renderer, carried2.renderer };
 				p.transform.position = corners[i] * 0.5f;
 				state.players[i] = p;
 			}

@@ -72,6 +72,8 @@ public class GGlobosTests
 		GGlobosPlayer player = Player(state, 0);
 		Transform own = GameObject.Find("Base1").transform, other = GameObject.Find("Base2").transform;
 		s.Step("tap 0 A");
+		s.Wait(5.5f);
+		s.Step("tap 0 A");
 		Assert.Equal(0, player.GetBallonCount());
 
 		Put(state, 0, own.position, Vector3.forward);
@@ -88,6 +90,34 @@ public class GGlobosTests
 		Put(state, 0, own.position, Vector3.forward);
 		s.Wait(0.2f);
 		s.Step("tap 0 A");
-		Assert.Equal(1, player.GetBallonCount());
+		Assert.Equal(2, player.GetBallonCount());
+	}
+
+	// the balloon thrown and not yet gone
+	static GGlobosFireBallon Thrown()
+	{
+		foreach (GGlobosFireBallon b in Object.FindObjectsOfType(typeof(GGlobosFireBallon))) if (b.enabled && b.transform.parent == null) return b;
+		return null;
+	}
+
+	[Fact]
+	public void AMissScoresNothingNorDoesTheBalloonLeftLyingAndTheNextIsThrownOnceItIsGone()
+	{
+		Session s = FreePlay.Load("GuerraGlobos", 0, true, true, true, true);
+		GGlobosGameState state = Playing(s);
+		Put(state, 0, new Vector3(0, 0, -10), Vector3.forward);
+		Put(state, 1, new Vector3(-10, 0, 10), Vector3.forward);
+		Put(state, 2, new Vector3(-10, 0, -10), Vector3.forward);
+		Put(state, 3, new Vector3(10, 0, 10), Vector3.forward);
+		s.Step("tap 0 A");
+		s.Wait(2f);
+		Put(state, 1, Thrown().transform.position, Vector3.forward);
+		s.Wait(4f);
+
+		Assert.Equal(new int[] { 0, 0, 0, 0 }, state.points);
+		Assert.False(state.damagedPlayers[1]);
+		Assert.Null(Thrown());
+		s.Step("tap 0 A");
+		Assert.Equal(0, Player(state, 0).GetBallonCount());
 	}
 }

@@ -34,7 +34,8 @@ public class GGlobosCPUPlayer : MonoBehaviour {
 				if(toBase.magnitude > baseDistance) Run(toBase);
 				else {
 					controller.currentMovementType = MovementType.Idle;
-					thisPlayer.ChargeBallons();
+					// once the balloons thrown have landed
+					if(gameStateScript.activeBallonCountPlayers[thisPlayer.playerNumber] == 0) thisPlayer.ChargeBallons();
 				}
 			}
 			else if(!thisPlayer.throwBalloon) {

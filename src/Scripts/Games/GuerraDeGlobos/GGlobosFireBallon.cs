@@ -23,12 +23,17 @@ public class GGlobosFireBallon : MonoBehaviour {
 		renderer.enabled = false;
 	}
 
-	// After the fall the balloon rolls to a stop.
+	// Once a thrown balloon is gone, its thrower takes the next one (or, with none left, walks empty-handed).
+	void OnDestroy(){
+		if(ownerPlayer != null && transform.parent == null) ownerPlayer.SendMessage("AttachBalloon");
+	}
+
+	// After the fall the balloon rolls to a stop (unless a recharge takes it away first).
 	public IEnumerator DoDecreseVelocity(){
-		while(rigidbody.velocity.magnitude > 0.1f){
+		while(this != null && rigidbody.velocity.magnitude > 0.1f){
 			rigidbody.velocity *= 0.9f;
 			yield return new WaitForFixedUpdate();
 		}
-		rigidbody.velocity = Vector3.zero;
+		if(this != null) rigidbody.velocity = Vector3.zero;
 	}
 }
