@@ -1,5 +1,6 @@
 // Stand-in for the Unity 3 engine: legacy Animation plays named clips whose lengths the scene set-up gives (nothing
 // moves, but for a clip's localPosition curves set by SetCurve); a clip that does not loop stops when it ends. AudioSource plays for its clip's length (no sound).
+// A clip's events (AddEvent) are sent to the animated object as the clip's time passes them, on every loop.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,6 +10,13 @@ namespace UnityEngine
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
+
+	public class AnimationEvent
+	{
+		public float time;
+		public string functionName;
+		public float floatParameter;
+	}
 
 	public class AnimationClip : Object
 	{
@@ -22,6 +30,18 @@ namespace UnityEngine
 		{
 			if (type == typeof(Transform) && propertyName.StartsWith("localPosition."))
 				m_Curves.Add(new KeyValuePair<string, KeyValuePair<string, AnimationCurve>>(relativePath, new KeyValuePair<string, AnimationCurve>(propertyName, curve)));
+		}
+		readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+		public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); }
+		// sends each event whose time the played time passes, from "from" (included) to "to", on every loop of a looping clip
+		internal void SendEvents(GameObject target, float from, float to, bool loop)
+		{
+			foreach (AnimationEvent e in m_Events)
+				for (float t = loop && m_Length > 0 ? e.time + Mathf.Floor(from / m_Length) * m_Length : e.time; t < to; t += m_Length)
+				{
+					if (t >= from) target.SendMessage(e.functionName, e.floatParameter);
+					if (!loop || m_Length <= 0) break;
+				}
 		}
 		internal void Sample(Transform root, float time)
 		{
@@ -139,9 +159,11 @@ namespace UnityEngine
 			foreach (AnimationState s in m_States)
 			{
 				if (!s.enabled) continue;
+				float from = s.time;
 				s.time += Time.deltaTime * s.speed;
 				WrapMode w = s.wrapMode == WrapMode.Default ? m_WrapMode : s.wrapMode;
 				if (s.clip != null) s.clip.Sample(transform, w == WrapMode.Loop && s.length > 0 ? s.time % s.length : Mathf.Clamp(s.time, 0, s.length));
+				if (s.clip != null) s.clip.SendEvents(gameObject, from, s.time, w == WrapMode.Loop);
 				if (w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever) continue;
 				if ((s.speed >= 0 && s.time >= s.length) || (s.speed < 0 && s.time <= 0)) { s.enabled = false; s.time = 0; }
 			}
