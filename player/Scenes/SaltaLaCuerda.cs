@@ -67,36 +67,51 @@ namespace Scenes
 				player.target.height = 2.5f;
 			}
 
-			// the rope: its "Idle" clip turns the collider once round the circle of radius 1.5 whose bottom is at the players' feet
+			// the rope: its "Idle" clip turns the collider round the circle of radius 1.5 whose bottom is at the players' feet,
+			// from the bottom, 24 turns of 1.2 s of the clip; its events raise the rope's speed at the top of every fourth turn
+			// from the eighth (the rope's own speed, 0.6, makes a turn last 2 s), and Jaimito speaks at the last step
 			SaltaLaCuerdaRope rope = Kit.Add<SaltaLaCuerdaRope>(Kit.Go("Rope"));
 			rope.point = camTarget.transform;
 			rope.pressA = Kit.Tex("PressA");
 			rope.ropeSound = Kit.Clip("snd_rope");
 			rope.jaimitoSound = Kit.Clips("voice_jaimito01");
-			GameObject turn = Kit.Go("RopeTurn", rope.transform);
-			GameObject ropeCollider = Kit.Go("RopeCollider", turn.transform, typeof(BoxCollider));
+			GameObject ropeCollider = Kit.Go("RopeCollider", rope.transform, typeof(BoxCollider));
 			((BoxCollider)ropeCollider.collider).size = new Vector3(9f, 0.2f, 0.2f);
 			ropeCollider.tag = "Target";
-			float length = 1.2f, radius = 1.5f;
-			AnimationClip idle = new AnimationClip("Idle", length);
-			Keyframe[] y = new Keyframe[13], z = new Keyframe[13];
-			for (int k = 0; k < 13; k++)
+			float turn = 1.2f, radius = 1.5f;
+			int turns = 24;
+			AnimationClip idle = new AnimationClip("Idle", turns * turn);
+			Keyframe[] y = new Keyframe[12 * turns + 1], z = new Keyframe[12 * turns + 1];
+			for (int k = 0; k <= 12 * turns; k++)
 			{
-				float a = k * Mathf.PI / 6f, w = 2f * Mathf.PI / length, t = k * length / 12f;
+				float a = (k + 6) * Mathf.PI / 6f, w = 2f * Mathf.PI / turn, t = k * turn / 12f;
 				y[k] = new Keyframe(t, radius + radius * Mathf.Cos(a), -radius * Mathf.Sin(a) * w, -radius * Mathf.Sin(a) * w);
 				z[k] = new Keyframe(t, radius * Mathf.Sin(a), radius * Mathf.Cos(a) * w, radius * Mathf.Cos(a) * w);
 			}
 			idle.SetCurve("RopeCollider", typeof(Transform), "localPosition.y", new AnimationCurve(y));
 			idle.SetCurve("RopeCollider", typeof(Transform), "localPosition.z", new AnimationCurve(z));
-			Animation ropeAnimation = Kit.Add<Animation>(turn);
+			float[] speeds = { 0.7f, 0.8f, 0.9f };
+			for (int i = 0; i < speeds.Length; i++)
+				idle.AddEvent(Event((7.5f + 4 * i) * turn, "SetVelocity", speeds[i]));
+			idle.AddEvent(Event((7.5f + 4 * (speeds.Length - 1)) * turn, "PlayJaimitoSound", 0));
+			Animation ropeAnimation = Kit.Add<Animation>(rope.gameObject);
 			ropeAnimation.playAutomatically = false;
 			ropeAnimation.AddClip(idle, "Idle");
-			ropeCollider.transform.localPosition = new Vector3(0, 2 * radius, 0);
 
 			GameObject paty = Kit.Go("Paty");
 			paty.transform.position = new Vector3(5, 0, 1);
 			Kit.Anim(paty, "JumpClap", 1f, "JumpHappy", 1f, "Clap", 1f, "Cheer", 1f);
 			Kit.Add<SaltaLaCuerdaPaty>(paty);
+		}
+
+		// An animation event: at this time of its clip, the function of that name is called on the animated object
+		static AnimationEvent Event(float time, string functionName, float floatParameter)
+		{
+			AnimationEvent e = new AnimationEvent();
+			e.time = time;
+			e.functionName = functionName;
+			e.floatParameter = floatParameter;
+			return e;
 		}
 
 		// A character's model, which the manager copies onto its player

@@ -28,7 +28,8 @@ public class SaltaLaCuerdaCPUPlayer : MonoBehaviour
         reactionDistance = Random.Range(minDistanceToReaction, maxDistanceToReaction);
     }
 
-    // Watches the rope turning round the row of players: when it comes closer and reaches the reaction distance, the player jumps
+    // Watches the rope turning round the row of players: when it comes closer and reaches the reaction distance, the player jumps,
+    // unless it is already nearer than a safe jump (the faster the rope, the farther it goes between two looks, and the more it is missed)
     void Update()
     {
         currentRopePosition = ropeRotator.position;
@@ -44,7 +45,7 @@ public class SaltaLaCuerdaCPUPlayer : MonoBehaviour
         maxRopeDistance = Mathf.Max(maxRopeDistance, distance);
 
         if (manager.state == SaltaLaCuerdaManager.State.Running && player.state == SaltaLaCuerdaPlayer.State.Idle
-            && currentSide < 0 && currentRopeDistance <= reactionDistance)
+            && currentSide < 0 && currentRopeDistance <= reactionDistance && currentRopeDistance >= safeJump)
         {
             player.DoJump();
             count++;
