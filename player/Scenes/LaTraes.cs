@@ -17,6 +17,13 @@ namespace Scenes
 
 			Kit.Go("Floor", typeof(BoxCollider)).transform.position = new Vector3(0f, -0.5f, 0f);
 			((BoxCollider)GameObject.Find("Floor").collider).size = new Vector3(60f, 1f, 60f);
+			// the yard's walls, 10 from its middle: thick, so that nobody pressed into one is pushed out through it
+			for (int w = 0; w < 4; w++)
+			{
+				GameObject wall = Kit.Go("Wall", typeof(BoxCollider));
+				wall.transform.position = w < 2 ? new Vector3(w == 0 ? -12f : 12f, 1.5f, 0f) : new Vector3(0f, 1.5f, w == 2 ? -12f : 12f);
+				((BoxCollider)wall.collider).size = w < 2 ? new Vector3(4f, 3f, 28f) : new Vector3(28f, 3f, 4f);
+			}
 
 			// the Nun and the sparkler she holds
 			GameObject nun = Kit.Go("Nun");

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -20,7 +21,16 @@ public class LaTraesTests
 	{
 		Session s = FreePlay.Load("LaTraes", 0, true, false, false, false);
 		LaTraesGameState state = Playing(s);
-		s.Step("until-scene Ranking 80");
+		s.Step("press 0 DOWN");
+		List<string> holders = new List<string>();
+		for (int frame = 0; frame < 80 * 60 && Application.loadedLevelName == "LaTraes"; frame++)
+		{
+			s.Frame();
+			if (state.currentState == LTGameState.Playing && !holders.Contains(Holder())) holders.Add(Holder());
+			foreach (Transform p in state.playerHolder) Assert.True(Mathf.Abs(p.position.x) < 10.5f && Mathf.Abs(p.position.z) < 10.5f);
+		}
+		// the human runs into the yard's wall and stays in; the CPU players catch the holder
+		Assert.True(holders.Count > 2);
 
 		Menu menu = Play.Find<Menu>();
 		Assert.Equal(System.Array.ConvertAll(state.playerScore, x => x.ToString()), menu.GetLastResult());

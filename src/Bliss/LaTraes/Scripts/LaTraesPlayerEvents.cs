@@ -3,16 +3,19 @@ using UnityEngine;
 public partial class LaTraesPlayer : MonoBehaviour
 {
     /// <summary>
-    /// Distancia al centro del patio a la que la pared empuja tanto como los otros jugadores
+    /// Distancia a la pared ("Wall") desde la que esta empuja; junto a ella empuja tanto como los otros jugadores
     /// </summary>
     float wallDistance = 10f;
 
     /// <summary>
-    /// Las paredes empujan hacia el centro del patio a quien huye: mas fuerte mientras mas lejos esta
+    /// La pared hacia la que huye empuja a quien huye: mas fuerte mientras mas cerca esta
     /// </summary>
     void WallEffect()
     {
-        wallEffect = new Vector2(-transform.position.x, -transform.position.z) / wallDistance;
+        RaycastHit hit;
+        wallEffect = Vector2.zero;
+        if (Physics.Raycast(transform.position + Vector3.up, fleeVector, out hit, wallDistance) && hit.collider.name == "Wall")
+            wallEffect = new Vector2(hit.normal.x, hit.normal.z) * (1f - hit.distance / wallDistance);
         fleeVector += new Vector3(wallEffect.x, 0f, wallEffect.y);
         fleeVector.Normalize();
     }
