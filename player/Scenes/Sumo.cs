@@ -14,7 +14,7 @@ namespace Scenes
 			CommonHUD commonHud = (CommonHUD)Object.FindObjectOfType(typeof(CommonHUD));
 			Host.Prefab(commonHud.gameObject);
 			GameObject cam = GameObject.Find("Main Camera");
-			cam.transform.position = new Vector3(0f, 16f, 15f);
+			cam.transform.position = new Vector3(0f, 16f, -15f);
 			cam.transform.LookAt(new Vector3(0f, Height, 0f));
 			Kit.Add<SumoCameraController>(cam);
 

@@ -25,8 +25,8 @@ public class WakamoleHumanPlayer : MonoBehaviour{
 			directionMovement = Vector3.zero;
 			if(remote.GetButton(WiiButton.Left)) directionMovement.x = -moveSpeed;
 			if(remote.GetButton(WiiButton.Right)) directionMovement.x = moveSpeed;
-			if(remote.GetButton(WiiButton.Up)) directionMovement.z = -moveSpeed;
-			if(remote.GetButton(WiiButton.Down)) directionMovement.z = moveSpeed;
+			if(remote.GetButton(WiiButton.Up)) directionMovement.z = moveSpeed;
+			if(remote.GetButton(WiiButton.Down)) directionMovement.z = -moveSpeed;
 			
 			if(player.isMoving && (Time.time - timeSleep) > timeDelay){
 				player.SetDirection(directionMovement);

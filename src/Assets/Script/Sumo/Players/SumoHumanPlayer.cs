@@ -44,8 +44,8 @@ public class SumoHumanPlayer : MonoBehaviour
         {
             if (remote.GetButton(WiiButton.Left)) directionMovement.x = backwardVelocity;
             if (remote.GetButton(WiiButton.Right)) directionMovement.x = forwardVelocity;
-            if (remote.GetButton(WiiButton.Up)) directionMovement.z = backwardVelocity;
-            if (remote.GetButton(WiiButton.Down)) directionMovement.z = forwardVelocity;
+            if (remote.GetButton(WiiButton.Up)) directionMovement.z = forwardVelocity;
+            if (remote.GetButton(WiiButton.Down)) directionMovement.z = backwardVelocity;
         }
 
         //-- the ball turns toward the direction and is pushed there, up to maxSpeed
