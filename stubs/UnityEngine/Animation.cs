@@ -112,6 +112,12 @@ namespace UnityEngine
 		{
 			AnimationState s = this[name];
 			if (s == null) return false;
+			// the clips queued on the layers it stops are dropped with them, as in Unity
+			m_Queue.RemoveAll(n => mode == PlayMode.StopAll || this[n] == null || this[n].layer == s.layer);
+			return PlayState(s, mode);
+		}
+		bool PlayState(AnimationState s, PlayMode mode)
+		{
 			foreach (AnimationState o in m_States)
 				if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) { o.enabled = false; o.time = 0; }
 			if (!s.enabled) { s.enabled = true; s.time = 0; }
@@ -145,7 +151,7 @@ namespace UnityEngine
 				if (w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever) continue;
 				if ((s.speed >= 0 && s.time >= s.length) || (s.speed < 0 && s.time <= 0)) { s.enabled = false; s.time = 0; }
 			}
-			if (m_Queue.Count > 0 && !isPlaying) { string n = m_Queue[0]; m_Queue.RemoveAt(0); Play(n); }
+			if (m_Queue.Count > 0 && !isPlaying) { string n = m_Queue[0]; m_Queue.RemoveAt(0); if (this[n] != null) PlayState(this[n], PlayMode.StopSameLayer); }
 		}
 		internal override void AfterClone(Dictionary<Object, Object> map)
 		{
