@@ -66,7 +66,8 @@ namespace Scenes
 				mc.idleSequence = "IdleWait";
 				mc.runSequence = "Run";
 				mc.otherSequence = "";
-				Kit.Add<GallinasPlayer>(p);
+				// a throw reaches the own egg from 6 units: the chickens nearest to it are some 5.5 away
+				Kit.Add<GallinasPlayer>(p).minDistanceToGoal = 6f;
 				GameObject model = Kit.Go("Model", p.transform);
 				Kit.Anim(model, "IdleWait", 1f, "Run", 0.6f, "Carry", 0.6f, "Catch", 0.5f, "IdleCarry", 1f, "Hit", 0.5f, "Push", 0.5f);
 				GameObject hand = Kit.Go("RightHand", model.transform);

@@ -257,9 +257,9 @@ public class GallinasPlayer : MonoBehaviour
 		controller.idleSequence = "IdleWait";
 		controller.runTopSpeed = freeSpeed;
 		
-		// Throw the chicken to our egg
+		// Throw the chicken to our egg, if we are close enough to it
 		if(carringChicken && chickenOnHands) {
-			((GallinasChicken)currentChicken.GetComponent(typeof(GallinasChicken))).target = myEgg;
+			((GallinasChicken)currentChicken.GetComponent(typeof(GallinasChicken))).target = Vector3.Distance(transform.position, myEgg.transform.position) < minDistanceToGoal ? myEgg : null;
 			((GallinasChicken)currentChicken.GetComponent(typeof(GallinasChicken))).updatePosition = false;
 			currentChicken.SendMessage("OnLost", true, SendMessageOptions.DontRequireReceiver);
 			chickenOnHands = false;
