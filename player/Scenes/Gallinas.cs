@@ -1,5 +1,5 @@
 // "Gallinas": a yard with four eggs in its corners (four slots each, tagged "Goal"), the four players beside them,
-// chickens ("Target") dancing in the middle and the camera zooming out to its place.
+// chickens ("Target") dancing in the middle, fences, straw and wood, and the camera zooming out to its place.
 using UnityEngine;
 
 namespace Scenes
@@ -27,6 +27,14 @@ namespace Scenes
 			state.sfxHang = Kit.Clips("snd_hang01", "snd_hang02");
 			state.sndSteal = Kit.Clips("snd_steal01", "snd_steal02");
 			state.sndPush = Kit.Clips("snd_push01", "snd_push02");
+
+			// what the CPU players steer around: the fences (z, x, -z, -x), four straw bales, three wood piles and the players
+			state.obstacles = new GameObject[15];
+			for (int o = 0; o < 11; o++)
+			{
+				state.obstacles[o] = Kit.Go(o < 4 ? "Fence" + o : o < 8 ? "Straw" + (o - 4) : "Wood" + (o - 8));
+				state.obstacles[o].transform.position = Quaternion.Euler(0, 90 * o, 0) * new Vector3(o < 8 ? 0f : 3f, 0f, o < 4 ? 10f : 9f);
+			}
 
 			// the eggs, each with its thermometer, and the players beside them
 			Vector3[] corners = { new Vector3(-7f, 0f, 7f), new Vector3(7f, 0f, 7f), new Vector3(7f, 0f, -7f), new Vector3(-7f, 0f, -7f) };
@@ -76,6 +84,7 @@ namespace Scenes
 				Kit.Go("Colliders", p.transform, typeof(GallinasColliderManager));
 				p.transform.position = corners[i] * 4f / 7f;
 				state.players[i] = p;
+				state.obstacles[11 + i] = p;
 			}
 
 			// the chickens

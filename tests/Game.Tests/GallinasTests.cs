@@ -42,6 +42,21 @@ public class GallinasTests
 	}
 
 	[Fact]
+	public void EachCpuCatchesAChickenAndThrowsItOntoItsOwnEggWhichHatches()
+	{
+		Session s = FreePlay.Load("Gallinas", 0, true, false, false, false);
+		GallinasGameState state = Playing(s);
+		s.Wait(5);
+		for (int i = 1; i < 4; i++) Assert.Contains(true, Egg(state, i).slotFull);
+		Assert.DoesNotContain(true, Egg(state, 0).slotFull);
+		s.Step("until-scene Ranking 120");
+
+		string[] scores = Play.Find<Menu>().GetLastResult();
+		Assert.Equal("0", scores[0]);
+		Assert.Contains("100", scores);
+	}
+
+	[Fact]
 	public void APushedCarrierDropsItsChicken()
 	{
 		Session s = FreePlay.Load("Gallinas", 0, true, true, false, false);

@@ -106,12 +106,23 @@ public class GallinasCPUPlayer : MonoBehaviour {
 			gameObject.GetComponent<MoveController>().targetDirection = direction;
 			gameObject.GetComponent<MoveController>().currentMovementType = MovementType.Running;
 			
+			// Catch it as the human does, once it is within reach
+			thisPlayer.Catch();
+			if(thisPlayer.carringChicken) break;
+			
 			yield return new WaitForSeconds(0.01f);
 		}
 		
 		// Stop when reached? Avoid keep pushing??
 		if(gameObject.GetComponent<MoveController>() != null)
 			gameObject.GetComponent<MoveController>().rigidbody.velocity = Vector3.zero;
+		
+		// Carry the chicken caught to our egg
+		if(thisPlayer.carringChicken) {
+			thisPlayer.myEgg.GetComponent<GallinasEgg>().target = thisPlayer.myEgg;
+			StartCoroutine(DoMoveToEgg());
+			yield break;
+		}
 		
 		if(!gameStop)
 			StartCoroutine(GetNearestFreeChicken());
@@ -135,6 +146,12 @@ public class GallinasCPUPlayer : MonoBehaviour {
 			// Apply forces
 			controller.targetDirection = direction;
 			controller.currentMovementType = MovementType.Running;
+			DoAvoidAndMoveToTarget(new Vector2(direction.x, direction.z), transform.position, go.transform.position);
+			
+			// Throw it as the human does, once close enough to the goal; stop if it was lost
+			if(Vector3.Distance(transform.position, go.transform.position) < thisPlayer.minDistanceToGoal)
+				thisPlayer.Catch();
+			if(!thisPlayer.carringChicken) break;
 			
 			yield return new WaitForSeconds(0.01f);
 		}
@@ -142,6 +159,7 @@ public class GallinasCPUPlayer : MonoBehaviour {
 		// Stop when reached? Avoid keep pushing??
 		if(controller.rigidbody != null)
 			controller.rigidbody.velocity = Vector3.zero;
+		controller.currentMovementType = MovementType.Idle;
 		
 		if(!gameStop)
 			StartCoroutine(GetNearestFreeChicken());

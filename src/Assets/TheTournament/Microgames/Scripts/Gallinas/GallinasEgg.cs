@@ -112,6 +112,8 @@ public class GallinasEgg : MonoBehaviour
 
         //Update temperature addition per second
         curAdditionPerSecond = additionPerSecond;
+        //The egg holds a chicken while a slot is full
+        holdingChicken = additionPerSecond > 0;
         //Iterate
         if(inGame) StartCoroutine(DoCalculateAdditionPerSecond());
     }
