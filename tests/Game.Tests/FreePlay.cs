@@ -29,4 +29,16 @@ public static class FreePlay
 		}
 		return places;
 	}
+
+	// How far a ball's move over the ground while the button is held shows on the screen
+	public static Vector3 OnScreen(Session s, Transform ball, string button)
+	{
+		Vector3 before = ball.position;
+		s.Step("press 0 " + button);
+		s.Step("wait 1");
+		s.Step("release 0 " + button);
+		Vector3 move = ball.position - before;
+		move.y = 0f;
+		return Camera.main.WorldToScreenPoint(before + move) - Camera.main.WorldToScreenPoint(before);
+	}
 }

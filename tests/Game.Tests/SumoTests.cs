@@ -20,18 +20,6 @@ public class SumoTests
 		return s;
 	}
 
-	// How far the ball's move over the ground while the button is held shows on the screen
-	static Vector3 OnScreen(Session s, Transform ball, string button)
-	{
-		Vector3 before = ball.position;
-		s.Step("press 0 " + button);
-		s.Step("wait 1");
-		s.Step("release 0 " + button);
-		Vector3 move = ball.position - before;
-		move.y = 0f;
-		return Camera.main.WorldToScreenPoint(before + move) - Camera.main.WorldToScreenPoint(before);
-	}
-
 	[Fact]
 	public void LeftAndUpMoveTheBallLeftAndUpOnTheScreen()
 	{
@@ -40,8 +28,8 @@ public class SumoTests
 		while (manager.state != SumoManager.State.Running) s.Frame();
 		Transform ball = Players()[0].transform;
 
-		Assert.True(OnScreen(s, ball, "LEFT").x < -5f);
-		Assert.True(OnScreen(s, ball, "UP").y > 5f);
+		Assert.True(FreePlay.OnScreen(s, ball, "LEFT").x < -5f);
+		Assert.True(FreePlay.OnScreen(s, ball, "UP").y > 5f);
 	}
 
 	[Fact]
