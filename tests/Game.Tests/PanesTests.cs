@@ -56,7 +56,7 @@ public class PanesTests
 	{
 		Session s = FreePlay.Load("Panes", 0, false, false, false, false);
 		PanesGameState state = Play.Find<PanesGameState>();
-		s.Wait(20f);
+		while (state.gameState != PanesState.Finish) s.Frame();
 		state.playersScores = new int[] { 2, 0, 2, 1 };
 		s.Step("until-scene Ranking 90");
 

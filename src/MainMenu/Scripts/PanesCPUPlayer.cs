@@ -66,6 +66,12 @@ public class PanesCPUPlayer : MonoBehaviour {
 		moving = false;
 		seeking = true;
 
+		//	The master bread is empty while the breads change: wait for the next one
+		if(!playerScript.activated){
+			StartCoroutine(DoWaitForActivation());
+			yield break;
+		}
+
 		//check if it's my target or not
 		bool isMyTarget = (UnityEngine.Random.Range(0f,1f) > mistakePercent ? true : false);
 		
@@ -192,6 +198,9 @@ public class PanesCPUPlayer : MonoBehaviour {
 			playerScript.item.transform.position = move_Target.position;
 
 
+			//	The table's ingredient on the bread's next slot
+			if(playerScript.activated)
+				NPCBread.SetAnIngredient((GameObject)Instantiate(((PanesTable)move_Target.GetComponent(typeof(PanesTable))).ingredientPrefab), NPCBread.colliders[curIngredient]);
 
 			curIngredient ++;
 
@@ -210,6 +219,12 @@ public class PanesCPUPlayer : MonoBehaviour {
 			}else{
 				StartCoroutine(DoSeekAnIngredient());
 			}
+		}
+
+		//	After a wrong table seek again; after the bread station (a wrong bread thrown away) wait for the next bread
+		if(!stopAllDone && (movingToBread || !isACorrectMovement)){
+			if(movingToBread && !isACorrectMovement) NPCBread.DoReset();
+			StartCoroutine(movingToBread ? DoWaitForActivation() : DoSeekAnIngredient());
 		}
 	}
 
