@@ -51,6 +51,27 @@ public class PanesTests
 		Assert.Equal(new int[4], state.playersScores);
 	}
 
+	static int[] IDs(PanesBread bread)
+	{
+		return System.Array.ConvertAll(bread.ingredients, x => x == null ? -1 : ((PanesIngredient)x.GetComponent(typeof(PanesIngredient))).ID);
+	}
+
+	// The human idle: the CPU in seat 2 fills its bread with the master bread's ingredients, the CPU players keep going and score.
+	[Fact]
+	public void ACPUBuildsTheMasterBreadAndTheCPUsScore()
+	{
+		Session s = FreePlay.Load("Panes", 0, true, false, false, false);
+		PanesGameState state = Play.Find<PanesGameState>();
+		PanesBread bread = ((PanesPlayer)state.players[1].GetComponent(typeof(PanesPlayer))).myBread;
+		for (int f = 0; f < 3600 && System.Array.IndexOf(bread.ingredients, null) >= 0; f++) s.Frame();
+		Assert.Equal(IDs(state.masterBread), IDs(bread));
+
+		s.Step("until-scene Ranking 90");
+		Assert.True(state.playersScores[1] + state.playersScores[2] + state.playersScores[3] > 1);
+		Assert.Equal(FreePlay.Places(state.playersScores, true, true), Play.Find<Menu>().GetPlayersPosition());
+		Assert.DoesNotContain("Exception", Play.Output.ToString());
+	}
+
 	[Fact]
 	public void EqualCountsShareAPlaceAndACPUInSeat1RunsWithoutError()
 	{
