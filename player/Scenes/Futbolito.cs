@@ -13,7 +13,8 @@ namespace Scenes
 			cam.transform.position = new Vector3(0f, 25f, -8f);
 			Kit.Add<CameraShake>(cam);
 			FutbolitoCameraManager camera = Kit.Add<FutbolitoCameraManager>(cam);
-			Kit.Go("FadeIn").active = false;
+			GameObject fadeIn = Kit.Go("FadeIn");
+			fadeIn.active = false;
 
 			// the table: its top at y = 2, side walls and the ends beside the goal mouths tagged "Edge"
 			GameObject futbolito = Kit.Go("Futbolito");
@@ -62,7 +63,7 @@ namespace Scenes
 			state.ballPrefab = ballScript;
 			state.requiredScore = 3;
 			state.playersScores = new int[4];
-			state.fadeIn = GameObject.Find("FadeIn");
+			state.fadeIn = fadeIn;
 			state.indicatorMaterials = new Material[4];
 			for (int i = 0; i < 4; i++) state.indicatorMaterials[i] = new Material((Shader)null);
 
