@@ -262,7 +262,7 @@ public partial class TournamentHUD : MonoBehaviour
 	
 	IEnumerator EnterInstructions()
 	{
-		float usedTime = Time.timeScale;
+		float usedTime = 0.1f;
 		
 		lapse = 0.0f;
 		showInstructions = true;
@@ -327,7 +327,7 @@ public partial class TournamentHUD : MonoBehaviour
 				break;
 			
 			case Messages.PressA:
-				messageTexture = commonHUD[8];
+				messageTexture = commonHUD[1];
 				break;
 				
 			case Messages.StepDown:

@@ -43,7 +43,7 @@ public class TournamentTests
 	{
 		Session s = Board(3);
 		TournamentGameManager board = Play.Find<TournamentGameManager>();
-		s.Wait(6);
+		s.Wait(9);
 		Assert.EndsWith("Instrucciones 1", board.instructionTextures.texture.name);
 		Assert.True(board.instructionTextures.enabled);
 		PlayUntil(s, 60, () => board.currentState == TournamentGameState.WaitingCamera);
