@@ -76,6 +76,7 @@ public class PozolePlayerActions : MonoBehaviour {
 		
 		//Inicializa la bola con el personaje correspondiente
 		face = pozoleGS.playersFaces[(int)pozoleGS.playersData[playerNumber-1].characterNumber];
+		originalFaceColor = face.color;
 		face.color = originalFaceColor;
 	}
 	
