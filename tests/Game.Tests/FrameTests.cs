@@ -42,6 +42,14 @@ public class FrameTests
 		Assert.True(Time.time > clock);
 	}
 
+	[Fact]
+	public void TheHumansBadgeIsInTheConsolesLanguage()
+	{
+		Session s = FreePlay.Load("Pozole", 0, true, false, false, false);
+		while (!Play.Find<HudManager>().readyDone) s.Frame();
+		Assert.Equal("P0_Jugador", Play.Find<CommonHUD>().GUIStatus[0].texture.name);
+	}
+
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]

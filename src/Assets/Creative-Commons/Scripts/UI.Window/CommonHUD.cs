@@ -712,7 +712,7 @@ public class CommonHUD : MonoBehaviour
 	private void ChangeLanguageProps()
 	{
 		optionsData = gameOptions.getOptionsData();
-		if(optionsData.language == LanguageOptions.English || optionsData.language == LanguageOptions.English_French)
+		if(optionsData.language != LanguageOptions.English && optionsData.language != LanguageOptions.English_French)
 			englishActive = false;
 		
 	}
