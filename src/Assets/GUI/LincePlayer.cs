@@ -17,6 +17,7 @@ public class LincePlayer : MonoBehaviour {
 	private bool inside;
 	private float timeDelay;
 	private float timeSleep;
+	[SerializeField]
 	private float timeOfPenalisation;
 	
 	[HideInInspector]
@@ -42,7 +43,7 @@ public class LincePlayer : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		if(Time.time - timeSleep > timeDelay){
+		if(Time.time - timeSleep > timeOfPenalisation){
 			isPlayerRunning = true;
 		}
 
