@@ -22,7 +22,7 @@ public class PinataCandyController : MonoBehaviour {
 	}
 	
 	void OnTriggerStay (Collider other) {
-		if(!pickable) return;
+		if(!pickable || awarded) return;
 		
 		if (other.CompareTag("Player")) {
 			GetPicked(other.transform);
