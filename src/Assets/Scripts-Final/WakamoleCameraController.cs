@@ -99,7 +99,7 @@ public class WakamoleCameraController : MonoBehaviour{
 				yield return new WaitForSeconds(t);
 				
 				timeCounter++;	
-				t = (float) timeCounter < 2 ? -1 : (timeCounter - 2) / 100;
+				t = (float) timeCounter < 2 ? -1 : (timeCounter - 2) / 100f;
 			}
 		}
 	}
