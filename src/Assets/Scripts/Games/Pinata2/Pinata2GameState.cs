@@ -106,7 +106,7 @@ public class Pinata2GameState : MonoBehaviour {
 	}
 	
 	void FixedUpdate() {
-		if(Time.time - lastPhaseTime > phaseLeght[currentPhase]) {
+		if(currentPhase < phaseLeght.Length-1 && Time.time - lastPhaseTime > phaseLeght[currentPhase]) {
 			currentPhase ++;
 			lastPhaseTime = Time.time;
 		}
