@@ -30,6 +30,7 @@ public class PinataCameraController : MonoBehaviour
 		playerHolder = GameObject.Find("/Players").transform;
 
 		currentZoom = 0;
+		initialPosition = transform.localPosition;
 		StartCoroutine(Initialize());
 	}
 	
