@@ -78,7 +78,7 @@ public class TitleScreenPlayer : MonoBehaviour {
 	}
 	
 	IEnumerator DoMoveAround  () {
-		while((myPath.Length-1)!=curTime-initialTime){
+		while(!toEnd && (myPath.Length-1) > curTime-initialTime){
 			curTime = Time.time;
 			//mide la animacion que se ejecut en el momento
 			deltaMovementTime = (curTime-initialTime)/(myPath.Length-1);
@@ -92,6 +92,7 @@ public class TitleScreenPlayer : MonoBehaviour {
 				
 					//ejecuta la animacion en un IENUmerator, espera a que termine y vuelve a ejecutar la animacion original
 					StartCoroutine(PlayRandomAnimation());
+					lastAnimationTime = Time.time;
 				
 					//0.4f es el tiempo que le toma en llegar al siguiente punto, 0.4 * tiempo de animacin elegido da el final de la animacin
 					timePercent = 1 - (myAnimation["IdleWait"].length *0.6f) / (myPath.Length-1);
@@ -155,7 +156,7 @@ public class TitleScreenPlayer : MonoBehaviour {
 			
 			lastAnimationTime = Time.time;
 
-			initialTime = Time.time - deltaMovementTime;
+			initialTime = Time.time - deltaMovementTime*(myPath.Length-1);
 			onSpecialAnimation = false;
 		}
 	}
@@ -173,7 +174,7 @@ public class TitleScreenPlayer : MonoBehaviour {
 	}
 
 	IEnumerator DoMoveToFinalDestination  (Vector3[] tempPath) {
-		while(((tempPath.Length-1)!=curTime-initialTime)){
+		while((tempPath.Length-1) > curTime-initialTime){
 			curTime = Time.time;
 			//mide la animacion que se ejecut en el momento
 			deltaMovementTime = (curTime-initialTime)/(tempPath.Length-1);
