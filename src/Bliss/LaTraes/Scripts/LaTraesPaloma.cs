@@ -37,8 +37,8 @@ public class LaTraesPaloma : MonoBehaviour
                     origPos = transform.position;
                     dist = 3 + UnityEngine.Random.value * 2f;
                     turn = UnityEngine.Random.Range(90, 270);
-                    xDist = dist * Mathf.Sin(turn * Mathf.PI);
-                    zDist = dist * Mathf.Cos(turn * Mathf.PI);
+                    xDist = dist * Mathf.Sin(turn * Mathf.Deg2Rad);
+                    zDist = dist * Mathf.Cos(turn * Mathf.Deg2Rad);
                     pDelta = 0;
                     state = LTPalomaStates.FlyAway;
                 }
