@@ -247,7 +247,7 @@ public partial class LaTraesPlayer : MonoBehaviour
                         Vector3 awayVector = (transform.position - Bengala.Player.position);
                         awayVector.Normalize();
                         WallEffect();
-                        MC.TargetPoint = (awayVector) * 10;
+                        MC.TargetPoint = transform.position + (awayVector) * 10;
                         deltaSeek = 0f;
                     }
                 }
