@@ -86,7 +86,7 @@ public class FrioCerebralPlayerActions : MonoBehaviour {
 				if(playerWiimote.deviceType == WiiDevType.Nunchuk) {
 					if(playerWiimote.nunchuk.acceleration.y > forceNeededToWarm) {
 						if(playerWiimote.acceleration.z < wiimoteCoolDownRange) {
-							if(playerWiimote.acceleration.z < -wiimoteCoolDownRange) {
+							if(playerWiimote.acceleration.z > -wiimoteCoolDownRange) {
 								StartCoroutine(ChangeWarmRate());
 							}
 						}
