@@ -115,7 +115,7 @@ public class PanesBread : MonoBehaviour {
 		int match = 0;
 		for(int i = 0; i< masterBread.ingredients.Length; i++){
 
-			if(ingredients[i] != null) {
+			if(ingredients[i] != null && masterBread.ingredients[i] != null) {
 
 				PanesIngredient thisIngredient = (PanesIngredient)ingredients[i].GetComponent(typeof(PanesIngredient));
 				PanesIngredient masterIngredient = (PanesIngredient)masterBread.ingredients[i].GetComponent(typeof(PanesIngredient));
