@@ -153,7 +153,7 @@ public class AvionPlayer : MonoBehaviour {
 		if(currentSpeed != speed) 
 			moving = false;
 		
-		transform.Translate(0, 0, direction * currentSpeed * Time.fixedDeltaTime);
+		transform.Translate(0, 0, direction * currentSpeed * Time.deltaTime);
 		
 		float y = Mathf.Clamp(transform.position.y, 22.5f, 24.5f);
 		if(y != transform.position.y) {
