@@ -48,6 +48,7 @@ public class PauseFade : MonoBehaviour {
 				mainColor.a -= 0.02f*fadeSpeed;
 			}
 			else {
+				guiLayer.enabled = enableGuiOnFinish;
 				if(destroyOnFinish) {
 					Destroy(gameObject);
 				}
@@ -58,6 +59,7 @@ public class PauseFade : MonoBehaviour {
 				mainColor.a += 0.02f*fadeSpeed;
 			}
 			else {
+				guiLayer.enabled = enableGuiOnFinish;
 				if(destroyOnFinish) {
 					Destroy(gameObject);
 				}
