@@ -145,7 +145,7 @@ public class PanesGameState : MonoBehaviour
 
         for (byte i = 0; i < 4; i++)
         {
-            commonRemote.humanPlayer[i] = playersData[i];
+            if (commonRemote) commonRemote.humanPlayer[i] = playersData[i];
         }
         
         StartCoroutine(DoWaitForHUDReferences());
