@@ -42,7 +42,7 @@ public class FruitsGUIManager : MonoBehaviour
 	
 	IEnumerator	DoWaitForHUDReferences ()
 	{
-		while(!enableGUI)
+		while(!enableGUI || !commonHUDPrefab.filledReferences)
 			yield return new WaitForSeconds(waitTime);
 	
 		if (commonHUDPrefab.filledReferences)
