@@ -27,6 +27,8 @@ public class LaTraesCameraController : MonoBehaviour
   void Start()
   {
     movementDirection.Normalize();
+    initialPosition = transform.position;
+    snapTreshold = speed*Time.fixedDeltaTime;
     StartCoroutine(Initialize());
   }
   
