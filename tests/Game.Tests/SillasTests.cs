@@ -8,7 +8,7 @@ public class SillasTests
 	{
 		Session s = FreePlay.Load("Sillas", 0, true, false, false, false);
 		SillasGameState state = Play.Find<SillasGameState>();
-		s.Run(new[] { "wait 3.8", "press 0 UP", "press 0 LEFT", "wait 0.8", "release 0 UP", "release 0 LEFT", "wait 1.5" });
+		s.Run(new[] { "wait 3.8", "press 0 UP", "press 0 LEFT", "wait 0.8", "release 0 UP", "release 0 LEFT", "wait 4.5" });
 		Assert.Equal(SillasAISelect.Sitting, state.players[0].State);
 		Assert.Equal(1, state.scores[0]);
 
@@ -23,8 +23,11 @@ public class SillasTests
 	{
 		Session s = FreePlay.Load("Sillas", 0, false, false, false, false);
 		SillasGameState state = Play.Find<SillasGameState>();
+		while (state.state != SillasStates.Running) s.Frame();
+		float start = Time.time;
 		while (state.state != SillasStates.Waiting) s.Frame();
 		float stop = Time.time;
+		Assert.True(stop - start >= state.roundTime);
 		while (state.state == SillasStates.Waiting) s.Frame();
 
 		Assert.True(Time.time - stop < state.waitTime / 2);

@@ -112,6 +112,7 @@ public class SillasGameState : MonoBehaviour {
 					myGUI.DoShowFace(true);
 					myGUI.DoShowScore(true);
 					state = SillasStates.Running;
+					delta = 0;
 				}
 				break;
 			case SillasStates.Running:
