@@ -341,6 +341,7 @@ public class RankingManager : MonoBehaviour
         yield return new WaitForSeconds(1);
         AudioListener.pause = true;yield return new WaitForSeconds(0.5f);
         
+        sndManager.masterFXVolume = originalMasterFXVolume;
         DestroyScene();
         if (!Application.isEditor) { WiiInput.DisableDPD(0); }
         
