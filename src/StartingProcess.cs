@@ -69,6 +69,7 @@ public class StartingProcess : MonoBehaviour {
 			if (PlayerPrefs.GetInt("ControlFlag") != 0) {
 				Menu menu = (Menu)FindObjectOfType(typeof(Menu));
 				if (PlayerPrefs.GetInt("SafetyReset") == 1) {
+					blockMyself = true;       // let do not execute this again just one time is necessary
 					if (PlayerPrefs.GetInt("IsTournament") == 1)
 						menu.SetGameMode(true);
 					else
