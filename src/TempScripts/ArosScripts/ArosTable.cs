@@ -175,6 +175,7 @@ public class ArosTable : MonoBehaviour {
 		//Planta paloma
 		byte tPos = (byte) (Mathf.RoundToInt(Random.value * 3) * 4 + col);	//Escoge una botella de su columna
 		
+		byte tries = 0;	//Cuenta las botellas revisadas en la columna
 		while(true){	//Busca la posicion con mayor valor en su columna
 			if(BottleValues[tPos] < Values[0])	//Si no es la mayor...
 			{
@@ -185,6 +186,9 @@ public class ArosTable : MonoBehaviour {
 			
 			if(tPos > 15)	//Checa que no se salga del rango
 				tPos = col;	//Y si lo hace, vete a la primera de su columna
+			
+			if(++tries >= 4)	//Si ya reviso toda la columna, no hay donde plantar
+				return;
 		}
 		
 		BottleValues[tPos] = Type;	//Planta el special en esa posicion
