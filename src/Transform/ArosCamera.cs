@@ -13,6 +13,12 @@ public class ArosCamera : MonoBehaviour
 
     public ArosCameraState state = ArosCameraState.Lerpzing;
 
+    private void Awake()
+    {
+        origin = transform.position;
+        destiny = transform.position;
+    }
+
     private void Update()
     {
         if (Time.deltaTime <= 0) return;
