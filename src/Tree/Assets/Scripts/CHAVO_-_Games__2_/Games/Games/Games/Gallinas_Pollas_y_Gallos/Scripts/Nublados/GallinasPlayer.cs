@@ -58,6 +58,8 @@ public class GallinasPlayer : MonoBehaviour
 	{
 		// Get the GameState
 		gamesState = FindObjectOfType(typeof(GallinasGameState)) as GallinasGameState;
+		// Keep the starting height
+		initialY = transform.position.y;
 		// Get MoveController
 		controller = GetComponent(typeof(MoveController)) as MoveController;
 		// Cache the Animation component
