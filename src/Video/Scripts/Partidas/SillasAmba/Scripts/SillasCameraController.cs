@@ -23,6 +23,7 @@ public class SillasCameraController : MonoBehaviour {
   void Start () 
   {
     movementDirection.Normalize();
+    initialPosition = transform.position;
     StartCoroutine(Initialize());
   }
   
@@ -42,11 +43,13 @@ public class SillasCameraController : MonoBehaviour {
     
     float amountToMove = partialDistance - currentMovement;
     
-    if (Mathf.Abs(amountToMove) < snapTreshold) return;
+    if (Mathf.Abs(amountToMove) <= snapTreshold) return;
+    
+    float remainingMovement = Mathf.Abs(amountToMove);
     
     amountToMove /= Mathf.Abs(amountToMove);
     
-    currentMovement += amountToMove * speed * Time.deltaTime;
+    currentMovement += amountToMove * Mathf.Min(speed * Time.deltaTime, remainingMovement);
     
     transform.position = initialPosition + movementDirection * currentMovement;
     transform.forward = Vector3.Lerp(initialForward, initialUp, (currentMovement / maxMovement) * maxAngle / 90);
