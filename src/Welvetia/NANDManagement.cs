@@ -79,18 +79,21 @@ public class NANDManagement : MonoBehaviour {
 					{
 						sys.Dispose();
 						GoToMessageScene(ChavoMessageType.Corrupt);
+						yield break;
 					}
 				
 					if( curFile.result == Result.AGAIN || curFile.result == Result.FAILURE )
 					{
 						sys.Dispose();
 						GoToMessageScene(ChavoMessageType.Busy_AllocFailed);
+						yield break;
 					}
 				
 					if( curFile.result == Result.INTERNAL )
 					{
 						sys.Dispose();
 						GoToMessageScene(ChavoMessageType.Unknown);
+						yield break;
 					}
 				
 					if( curFile.result == Result.FORMAT || curFile.result == Result.BROKEN || replaceData ) 
