@@ -12,6 +12,12 @@ public class VacasCamera : MonoBehaviour
 	private float finishPos = 0;
 	public float speedFactor;
 	
+	/* Stores the initial position of the camera */
+	void Awake()
+	{
+		originalPos = transform.position;
+	}
+	
 	/* Called once per frame */
 	void Update()
 	{
