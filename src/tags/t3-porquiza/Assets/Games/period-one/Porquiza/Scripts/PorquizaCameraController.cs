@@ -24,6 +24,8 @@ public class PorquizaCameraController: MonoBehaviour
 	void Start()
 	{
 		movementDirection.Normalize();
+		initialPosition = transform.position;
+		snapTreshold = speed*Time.fixedDeltaTime;
 		StartCoroutine( Initialize() );
 	}
 
@@ -43,7 +45,7 @@ public class PorquizaCameraController: MonoBehaviour
 		
 		float movementDelta = movement - currentMovement;
 		
-		if ( Mathf.Abs(movementDelta) < snapTreshold )
+		if ( Mathf.Abs(movementDelta) <= snapTreshold )
 			return;
 		
 		movementDelta = movementDelta / Mathf.Abs (movementDelta);
