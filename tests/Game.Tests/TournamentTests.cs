@@ -72,6 +72,18 @@ public class TournamentTests
 	}
 
 	[Fact]
+	public void TheLastToyPieceCompletesTheToyAndGivesOneMedal()
+	{
+		// the fourth player already has a piece and walks 45 to the toy at 50, which completes it
+		Session s = Board(4, new byte[] { 35, 41, 31, 45 });
+		TournamentManager cup = Play.Find<TournamentManager>();
+		cup.GetToys()[3] = 1;
+		PlayUntil(s, 200, () => false);
+		Assert.Equal(0, cup.GetToys()[3]);
+		Assert.Equal(1, cup.RetrieveScores()[3, 0]);
+	}
+
+	[Fact]
 	public void PassingTheStartGivesALapMedalAndAMinigameSquareUnlocksTheGameItDraws()
 	{
 		// 50 + 8 squares: past the start to the minigame square 5

@@ -684,7 +684,6 @@ public class TournamentGameManager : MonoBehaviour {
         }
 
         if(gameHUD.AddToyPart(currentPlayer) == 2){
-            tournamentManager.PlayerGetMedal(currentPlayer,0);
             gameHUD.GetToyPart(currentPlayer);
             gameHUD.AddToyPart(currentPlayer);
             audioContainer.PlayCompleteToySound();
