@@ -72,7 +72,7 @@ public class VacasPlayer : MonoBehaviour {
 
 				transform.Translate (15 * Time.deltaTime, 0, 0);
 				// Salto de  camara
-				Camera.main.transform.Translate (jumpCamera * Time.fixedDeltaTime, 0, 0);
+				Camera.main.transform.Translate (jumpCamera * Time.deltaTime, 0, 0);
 			}
 		}
 		else
