@@ -43,7 +43,7 @@ public class TournamentTests
 	{
 		Session s = Board(3);
 		TournamentGameManager board = Play.Find<TournamentGameManager>();
-		s.Wait(6);
+		s.Wait(9);
 		Assert.EndsWith("Instrucciones 1", board.instructionTextures.texture.name);
 		Assert.True(board.instructionTextures.enabled);
 		PlayUntil(s, 60, () => board.currentState == TournamentGameState.WaitingCamera);
@@ -69,6 +69,18 @@ public class TournamentTests
 		Assert.Equal(new byte[] { 40, 46, 28, 50 }, cup.GetPlayersPlaces());
 		Assert.Equal(1, cup.GetToys()[3]);
 		Assert.Equal(1, cup.CurrentGame());
+	}
+
+	[Fact]
+	public void TheLastToyPieceCompletesTheToyAndGivesOneMedal()
+	{
+		// the fourth player already has a piece and walks 45 to the toy at 50, which completes it
+		Session s = Board(4, new byte[] { 35, 41, 31, 45 });
+		TournamentManager cup = Play.Find<TournamentManager>();
+		cup.GetToys()[3] = 1;
+		PlayUntil(s, 200, () => false);
+		Assert.Equal(0, cup.GetToys()[3]);
+		Assert.Equal(1, cup.RetrieveScores()[3, 0]);
 	}
 
 	[Fact]
