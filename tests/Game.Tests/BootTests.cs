@@ -1,5 +1,5 @@
-// Job 1, the boot: options.bin and banner.bin checked and written anew on the NAND, then the routing by PlayerPrefs;
-// job 2, the "Executor" restart.
+// The boot: options.bin and banner.bin checked and written anew on the NAND, then the routing by PlayerPrefs;
+// the "Executor" restart.
 using System.IO;
 using UnityEngine;
 using Xunit;

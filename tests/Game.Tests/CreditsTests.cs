@@ -1,4 +1,4 @@
-// Job 12, the credits: from the title's Options, Credits; the slides scroll up and loop; A on remote 0 goes back to
+// The credits: from the title's Options, Credits; the slides scroll up and loop; A on remote 0 goes back to
 // the title's Options screen, except while an unsupported-extension message stands.
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// The end of a cup (issue 7): the final ranking loaded directly after the boot with the cup's medals set.
+// The end of a cup: the final ranking loaded directly after the boot with the cup's medals set.
 using System;
 using UnityEngine;
 using Xunit;

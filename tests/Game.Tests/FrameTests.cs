@@ -1,4 +1,4 @@
-// Jobs 8 and 9: the minigame frame (HUD Ready/Go/Finish, pause), the "Ranking" screen, and MoveController.
+// The minigame frame (HUD Ready/Go/Finish, pause), the "Ranking" screen, and MoveController.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// The cup's final, the tug of war (issue 27), loaded directly after the boot with the cup's medals set; remote 0 is
+// The cup's final, the tug of war, loaded directly after the boot with the cup's medals set; remote 0 is
 // the only human and does not pull.
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Job 13, the system messages: a needed remote disconnected, HOME while saving, a NAND without room at the boot.
+// The system messages: a needed remote disconnected, HOME while saving, a NAND without room at the boot.
 using System.IO;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 3 and 4: the logos, the title screen's options and its character selection; job 5 and 7: the free-play menu and
+// The logos, the title screen's options and its character selection; the free-play menu and
 // the instructions screen.
 using System.IO;
 using UnityEngine;

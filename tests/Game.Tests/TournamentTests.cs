@@ -1,4 +1,4 @@
-// The cup's board (issue 6), loaded directly after the boot: one human (remote 0) and three CPU players.
+// The cup's board, loaded directly after the boot: one human (remote 0) and three CPU players.
 using System;
 using UnityEngine;
 using Xunit;
