@@ -47,6 +47,8 @@ public class FutbolitoTests
 
 		Assert.Equal(0, state.scoreTeam1);
 		Assert.Equal(1, state.scoreTeam2);
+		// the goal's banner flashes in the middle of the screen
+		Assert.Contains(Host.Draws, d => d.StartsWith("texture Gol_ES_") && !d.EndsWith(", 0, 0)"));
 	}
 
 	[Fact]

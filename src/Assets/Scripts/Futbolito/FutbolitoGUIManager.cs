@@ -17,8 +17,8 @@ public class FutbolitoGUIManager : MonoBehaviour
     public Texture2D backgroundDown;
     private bool upBG;
     private Rect golRect;
-    private float gooolPercentH;
-    private float gooolPercentW;
+    private float gooolPercentH = 60f;
+    private float gooolPercentW = 80f;
     private OptionsData optionsData;
     private GameOptions gameOptions;
 
