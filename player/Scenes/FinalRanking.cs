@@ -52,7 +52,7 @@ namespace Scenes
 			}
 			rank.indexPositions = new byte[] { 0, 1, 2, 3 };
 
-			// The medals board (trophies, crowns, medals), the places (the manager places and sizes both), the title, Next and the winner
+			// The medals board (trophies, crowns, medals, their backgrounds) and the places, which the manager places and sizes, the title, Next and the winner
 			rank.t_Medals = new GUITexture[3];
 			rank.t_BGs = new GUITexture[3];
 			rank.t_Score = new GUIText[3];
@@ -60,7 +60,7 @@ namespace Scenes
 			for (int k = 0; k < 3; k++)
 			{
 				rank.t_Medals[k] = Kit.GuiTex(medal[k], medal[k], 0.3f, 0.7f - k * 0.15f, new Rect());
-				rank.t_BGs[k] = Kit.GuiTex(medal[k] + "BG", "MedalBG", 0.35f, 0.7f - k * 0.15f, new Rect(-64f, -32f, 128f, 64f));
+				rank.t_BGs[k] = Kit.GuiTex(medal[k] + "BG", "MedalBG", 0.35f, 0.7f - k * 0.15f, new Rect());
 				rank.t_Score[k] = Kit.GuiText(medal[k] + "Score", 0.4f, 0.7f - k * 0.15f);
 			}
 			rank.t_Animations = new Animation[] { Kit.Anim(Kit.Go("MedalsBoard"), "IntroGold", 0.5f, "IntroSilver", 0.5f, "IntroBronze", 0.5f, "EndLoop", 1f) };

@@ -36,6 +36,8 @@ public class FinalRankingTests
 		// points: 0*4+1*2+3 = 5, 1*4+0+1 = 5, 2, 0
 		Session s = Ranking(new[] { new[] { 0, 1, 3 }, new[] { 1, 0, 1 }, new[] { 0, 0, 2 }, new[] { 0, 0, 0 } });
 		Assert.Equal("1123", Places());
+		// each medal's count stands on its background
+		Assert.True(GameObject.Find("TrophyBG").guiTexture.GetScreenRect().width > 0);
 		byte[,] table = Play.Find<TournamentManager>().RetrieveScores();
 		Assert.Equal(new byte[] { 1, 0, 1, 1, 0, 1, 0, 1, 0, 0, 0, 0 }, new[] { table[0, 0], table[0, 1], table[0, 2], table[1, 0], table[1, 1], table[1, 2], table[2, 0], table[2, 1], table[2, 2], table[3, 0], table[3, 1], table[3, 2] });
 		// first place shared: the ranking is final, Next shows the winners and returns to the title

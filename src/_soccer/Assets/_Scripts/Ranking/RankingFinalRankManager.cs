@@ -37,7 +37,7 @@ public class RankingFinalRankManager : MonoBehaviour {
 	private float scoreXPos = 0.4f, scoreXPosWide = 0.4f;
 	private float[] placeXPos = {0.2f, 0.4f, 0.6f, 0.8f}, placeXPosWide = {0.2f, 0.4f, 0.6f, 0.8f};
 	private Vector3 placeScale = new Vector3(0.09f, 0.0675f, 0.12f);
-	private Vector3 medalYScale = new Vector3(0.12f, 0.12f, 0.12f), BGsYScale, BGsYFactor;
+	private Vector3 medalYScale = new Vector3(0.12f, 0.12f, 0.12f), BGsYScale = new Vector3(0.12f, 0.12f, 0.12f), BGsYFactor = new Vector3(0.24f, 0.24f, 0.24f);
 
 	public Transform[] playerDestinations;
 	
