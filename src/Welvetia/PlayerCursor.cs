@@ -17,6 +17,16 @@ public class PlayerCursor : MonoBehaviour
 		cursorSize = cursorSize * Screen.width / 640f;
 	}
 	
+	// Follow each remote's pointer (screen pixels, origin bottom-left)
+	void Update ()
+	{
+		for( int playerNumber=0; playerNumber < 4; ++playerNumber )
+		{
+			Vector2 position = WiiInput.GetControllerState( (uint)playerNumber ).position;
+			currentPos[playerNumber] = new Vector2( (0.5f*position.x*0.75f + 0.5f) * Screen.width, (0.5f*position.y + 0.5f) * Screen.height );
+		}
+	}
+	
 	void OnGUI ()
 	{
 		for( int playerNumber=0; playerNumber < 4; ++playerNumber )
